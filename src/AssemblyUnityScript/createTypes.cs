@@ -1,0 +1,7 @@
+using System;
+[Serializable]
+public enum createTypes
+{
+	continuous,
+	once
+}

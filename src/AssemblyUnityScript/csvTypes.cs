@@ -1,0 +1,8 @@
+using System;
+[Serializable]
+public enum csvTypes
+{
+	none,
+	text,
+	item
+}

@@ -1,0 +1,10 @@
+using System;
+[Serializable]
+public enum damageTypes
+{
+	none,
+	down,
+	thorn,
+	tick,
+	wait
+}

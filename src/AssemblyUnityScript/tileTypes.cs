@@ -1,0 +1,11 @@
+using System;
+[Serializable]
+public enum tileTypes
+{
+	jump,
+	center,
+	left,
+	right,
+	thorn,
+	none
+}

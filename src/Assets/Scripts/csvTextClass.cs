@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class csvTextClass
+{
+    public csvTypes db;
+
+    public int id;
+}

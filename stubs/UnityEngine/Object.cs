@@ -19,6 +19,8 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) => Engine.Instantiate(original, null, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Instantiate(original, position, rotation);
 		public static void Destroy(Object obj) => Engine.Destroy(obj);
+		public static Object[] FindObjectsOfType(Type type) =>
+			Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).Where(type.IsInstanceOfType).ToArray<Object>();
 		public override string ToString() => name;
 	}
 

@@ -1,0 +1,16 @@
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+	// Job 1: Start
+	[Fact]
+	public void EmptyDataFolderReachesIntroWithFirstPlay()
+	{
+		var game = new Game().Do("wait 8");
+		Assert.Equal(sceneTypes.intro, game.gameMgr.scene);
+		Assert.True(game.gameMgr.firstPlay);
+		Assert.Contains("mainCamPivot/mainCam/uiSceneIntro/btnStart/text: Play", Host.Words());
+		Assert.Empty(Engine.errors);
+	}
+}

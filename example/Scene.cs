@@ -117,8 +117,14 @@ public static class Scene
 		Button("purchaseBtn", selectCat, selectCat, "purchaseItem", 0, -1).uiText.text = "price";
 		Button("btnCode", selectCat, selectCat, "showCodeInputWindow", 0, 24);
 		CheckBox(Button("magnetCheck", selectCat, selectCat, "checkMagnet", 0, 23));
-		var codeBg = Model("codeInputWindowBgPlane", selectCat);
-		Model("codeInputWindow", codeBg);
+		var codeWindow = Model("codeInputWindow", Model("codeInputWindowBgPlane", selectCat));
+		var lcd = Obj("lcd", codeWindow, typeof(TextMesh));
+		lcd.GetComponent<Renderer>().sharedMaterial = font.material;
+		lcd.GetComponent<TextMesh>().font = font;
+		codeWindow.AddComponent<uiCodeInputWindow>();
+		for (int i = 0; i < 10; i++) Button("key" + i, codeWindow, codeWindow, "inputKey", i, -1).uiText.text = i.ToString();
+		Button("btnOk", codeWindow, codeWindow, "sendCode", 0, 25);
+		Button("btnClose", codeWindow, codeWindow, "close", 0, 33);
 
 		var play = UiScene("uiScenePlay", cam, typeof(uiScenePlay));
 		Model("rttPlane", play);
@@ -164,7 +170,8 @@ public static class Scene
 		Button("btnUpdate", newVersion, gm, "goPlayStore", 0, 35);
 		Button("btnClose", newVersion, uiMgr, "newVersionHide", 0, 33);
 		var uiContinue = UiScene("uiContinue", cam);
-		Label("text", uiContinue, 27);
+		Button("btnContinue", uiContinue, gm, "showLifeAd", 0, 27);
+		Button("btnGiveUp", uiContinue, playMgr, "lifeAdWatched", 0, 31);
 		Model("selfAd", cam);
 		Obj("uiScoreNumber", null, typeof(targetAni), typeof(uiScoreNumber));
 
@@ -177,6 +184,7 @@ public static class Scene
 		gm.AddComponent<userData>();
 		gm.AddComponent<textLoader>();
 		gm.AddComponent<fileIO>();
+		gm.AddComponent<platformPlugin>();
 		var sounds = gm.AddComponent<soundManager>();
 		sounds.sounds = new sound[9];
 		for (int i = 0; i < sounds.sounds.Length; i++)

@@ -181,14 +181,14 @@ public static class Scene
 		var debug = Obj("debugText", gm, typeof(TextMesh));
 		gameMgr.debugTm = debug.GetComponent<TextMesh>();
 		debug.SetActive(false);
-		gm.AddComponent<userData>();
 		gm.AddComponent<textLoader>();
-		gm.AddComponent<fileIO>();
-		gm.AddComponent<platformPlugin>();
 		var sounds = gm.AddComponent<soundManager>();
 		sounds.sounds = new sound[9];
 		for (int i = 0; i < sounds.sounds.Length; i++)
 			sounds.sounds[i] = new sound { clip = new AudioClip { name = "sound" + i }, loop = i == 0 };
+		gm.AddComponent<fileIO>();
+		gm.AddComponent<platformPlugin>();
+		gm.AddComponent<userData>();
 
 		var introObject = Obj("intro", null, typeof(targetAni), typeof(Animation), typeof(introObj));
 		Model("Cylinder007", introObject);

@@ -21,6 +21,21 @@ public class Game
 		Scene.Build();
 	}
 
+	// A player who has played before: saved once, started again, at the intro.
+	public static Game Returning()
+	{
+		var first = new Game().Do("wait 8");
+		first.gameMgr.SendMessage("savePlayerPrefs");
+		return first.Restart().Do("wait 8");
+	}
+
+	// Runs frames until the condition holds, at most the given seconds of game time.
+	public bool RunUntil(Func<bool> condition, float seconds)
+	{
+		for (int n = 0; n < seconds * 60 && !condition(); n++) Engine.Step();
+		return condition();
+	}
+
 	// A new start on the same data folder.
 	public Game Restart() => new Game(data);
 

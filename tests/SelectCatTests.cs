@@ -44,4 +44,60 @@ public class SelectCatTests
 		Assert.Equal("Magnet (1 run)", game.Text("uiSceneSelectCat/magnetCheck"));
 		Assert.Equal(new Vector2(0.065f, 0), game.Get<Renderer>("uiSceneSelectCat/magnetCheck/checkBox").material.mainTextureOffset);
 	}
+
+	// Job 3: Choose a cat
+	[Fact]
+	public void DraggingTheListChoosesAnOwnedThemedCat()
+	{
+		var game = Game.Returning();
+		game.ud.item[5] = true;
+		game.Do("click uiSceneIntro/btnStart", "wait 1");
+		var list = Host.Find("uiSceneSelectCat/catScrollList");
+		Input.mousePosition = new Vector3(600, 500, 0);
+		Engine.MouseDown(list);
+		for (int i = 0; i < 5; i++) { Input.mousePosition += new Vector3(-102, 0, 0); Engine.Step(); }
+		Engine.MouseUp(list);
+		game.Do("wait 1");
+		Assert.Equal("Lava cat\nSpecial theme levels", game.Text("uiSceneSelectCat/itemText"));
+		Assert.Equal(5, game.ud.selectCat);
+		Assert.Equal(1, game.playMgr.catTheme);
+		Assert.Equal("Textures/Levels/bg_t1_0", game.playMgr.matBg.GetTexture("_MainTex").name);
+		Assert.NotNull(Host.Find("uiSceneSelectCat/playBtn"));
+		Assert.Null(Host.Find("uiSceneSelectCat/lockIcon"));
+	}
+
+	// Job 4: Buy a cat
+	[Fact]
+	public void BuyingTakesThePriceAndTooFewCoinsChangeNothing()
+	{
+		var game = AtCat(1);
+		game.ud.coin = 5000;
+		game.Do("click uiSceneSelectCat/purchaseBtn");
+		Assert.Equal(4000, game.ud.coin);
+		Assert.True(game.ud.item[1]);
+		Assert.Equal(5, GameObject.Find("itemEffectUI(Clone)(particles)").transform.childCount);
+		Assert.NotNull(Host.Find("uiSceneSelectCat/playBtn"));
+		game.Do("click uiSceneSelectCat/arrowRight", "click uiSceneSelectCat/arrowRight", "click uiSceneSelectCat/arrowRight", "wait 1", "click uiSceneSelectCat/purchaseBtn");
+		Assert.Equal(4000, game.ud.coin);
+		Assert.False(game.ud.item[4]);
+		Assert.True(game.Restart().Do("wait 8").ud.item[1]);
+	}
+
+	// selectItem: bonus lines and the price of a locked cat; the list stops at both ends
+	[Fact]
+	public void LockedCatShowsBonusesAndPriceAndListStopsAtEnds()
+	{
+		var game = AtCat(11);
+		Assert.Equal("Ninja cat\nStarts at 300m\nCoins x1.5", game.Text("uiSceneSelectCat/itemText"));
+		Assert.Equal("<color='#5e4040'>         137500</color>", game.Text("uiSceneSelectCat/purchaseBtn"));
+		Assert.NotNull(Host.Find("uiSceneSelectCat/lockIcon"));
+		Assert.Null(Host.Find("uiSceneSelectCat/magnetCheck"));
+		var scroll = game.Get<uiScrollList>("uiSceneSelectCat/catScrollList");
+		for (int i = 0; i < 10; i++) game.Do("click uiSceneSelectCat/arrowRight");
+		Assert.Equal(19, scroll.selectItem);
+		for (int i = 0; i < 21; i++) game.Do("click uiSceneSelectCat/arrowLeft");
+		game.Do("wait 1");
+		Assert.Equal(0, scroll.selectItem);
+		Assert.Equal("Banacat", game.Text("uiSceneSelectCat/itemText"));
+	}
 }

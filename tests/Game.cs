@@ -36,6 +36,16 @@ public class Game
 		return condition();
 	}
 
+	// What the game logs while the action runs.
+	public static string Capture(Action action)
+	{
+		var log = new StringWriter();
+		var stdout = Console.Out;
+		Console.SetOut(log);
+		try { action(); } finally { Console.SetOut(stdout); }
+		return log.ToString();
+	}
+
 	// A new start on the same data folder.
 	public Game Restart() => new Game(data);
 

@@ -21,7 +21,7 @@ public static class Host
 		{
 		case "": break;
 		case "wait": Engine.Run(float.Parse(p[1], CultureInfo.InvariantCulture)); break;
-		case "key": Engine.KeyUp(Enum.Parse<KeyCode>(p[1])); Engine.Step(); break;
+		case "key": Engine.KeyUp(Enum.Parse<KeyCode>(p[1])); Engine.Step(); Engine.Step(); break;
 		case "click": Click(p[1]); break;
 		case "swipe": Swipe(p[1]); break;
 		case "show": foreach (var l in Words()) Console.WriteLine(l); break;

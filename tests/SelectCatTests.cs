@@ -42,7 +42,12 @@ public class SelectCatTests
 		Assert.Equal(1, game.ud.hasMagnet);
 		Assert.True(game.ud.magnet);
 		Assert.Equal("Magnet (1 run)", game.Text("uiSceneSelectCat/magnetCheck"));
-		Assert.Equal(new Vector2(0.065f, 0), game.Get<Renderer>("uiSceneSelectCat/magnetCheck/checkBox").material.mainTextureOffset);
+		var checkBox = game.Get<Renderer>("uiSceneSelectCat/magnetCheck/checkBox");
+		Assert.Equal(new Vector2(0.065f, 0), checkBox.material.mainTextureOffset);
+		game.Do("click uiSceneSelectCat/magnetCheck");
+		Assert.False(game.ud.magnet);
+		Assert.Equal(Vector2.zero, checkBox.material.mainTextureOffset);
+		Assert.Equal(sceneTypes.selectCat, game.gameMgr.scene);
 	}
 
 	// Job 3: Choose a cat

@@ -59,7 +59,7 @@ namespace UnityEngine
 		public static void MouseDown(GameObject go) => CallAll(go, "OnMouseDown");
 		public static void MouseUp(GameObject go) => CallAll(go, "OnMouseUp");
 
-		static void CallAll(GameObject go, string method)
+		internal static void CallAll(GameObject go, string method)
 		{
 			if (!go.activeInHierarchy) return;
 			foreach (var c in go.components.OfType<MonoBehaviour>().ToArray()) if (c.enabled) Call(c, method);

@@ -135,7 +135,7 @@ namespace UnityEngine
 			current = this;
 			foreach (var o in Engine.objects.ToArray())
 				if (o.activeInHierarchy && o.GetComponent(typeof(Renderer)) != null)
-					o.SendMessage("OnWillRenderObject");
+					Engine.CallAll(o, "OnWillRenderObject");
 			current = null;
 		}
 

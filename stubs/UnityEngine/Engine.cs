@@ -185,8 +185,8 @@ namespace UnityEngine
 			c.resumeAt = !c.done && c.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
 		}
 
-		// Asset: out of the scene, found by nothing, never updated.
-		internal static void MakeAsset(GameObject go)
+		// Out of the scene (an asset, or destroyed): found by nothing, never updated.
+		internal static void RemoveFromScene(GameObject go)
 		{
 			foreach (var o in Hierarchy(go))
 			{
@@ -203,7 +203,7 @@ namespace UnityEngine
 				go.transform.parent = null;
 				foreach (var o in Hierarchy(go).ToList())
 				{
-					MakeAsset(o);
+					RemoveFromScene(o);
 					o.destroyed = true;
 					foreach (var c in o.components) c.destroyed = true;
 				}
@@ -241,8 +241,8 @@ namespace UnityEngine
 			var go = new GameObject(source.name) { activeSelfValue = source.activeSelfValue };
 			map[source] = go;
 			map[source.transform] = go.transform;
+			go.transform.parent = parent;
 			go.transform.localPosition = source.transform.localPosition;
-			go.transform.localRotation = source.transform.localRotation;
 			go.transform.localEulerAngles = source.transform.localEulerAngles;
 			go.transform.localScale = source.transform.localScale;
 			foreach (var c in source.components)
@@ -254,7 +254,6 @@ namespace UnityEngine
 				go.components.Add(n);
 				map[c] = n;
 			}
-			if (parent != null) { go.transform.parent = parent; go.transform.localPosition = source.transform.localPosition; go.transform.localEulerAngles = source.transform.localEulerAngles; go.transform.localScale = source.transform.localScale; }
 			foreach (var child in source.transform.children) Copy(child.gameObject, go.transform, map);
 			return go;
 		}

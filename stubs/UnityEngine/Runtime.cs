@@ -114,7 +114,7 @@ namespace UnityEngine
 
 		public static void Register(string path, Object asset)
 		{
-			if (asset is GameObject go) Engine.MakeAsset(go);
+			if (asset is GameObject go) Engine.RemoveFromScene(go);
 			assets[path] = asset;
 		}
 

@@ -180,6 +180,7 @@ public static class Scene
 		gameMgr.scene = sceneTypes.opening;
 		var debug = Obj("debugText", gm, typeof(TextMesh));
 		gameMgr.debugTm = debug.GetComponent<TextMesh>();
+		debug.GetComponent<Renderer>().sharedMaterial = font.material;
 		debug.SetActive(false);
 		gm.AddComponent<textLoader>();
 		var sounds = gm.AddComponent<soundManager>();

@@ -7,7 +7,7 @@ public class ScoreTests
 	[Fact]
 	public void ScoreShowsDistanceAndRecordAndTheAdGives2500Coins()
 	{
-		var game = Game.Returning().Do("click uiSceneIntro/btnStart", "wait 1", "click uiSceneSelectCat/playBtn");
+		var game = PlayTests.Playing();
 		string log = Game.Capture(() => Assert.True(game.RunUntil(() => game.gameMgr.scene == sceneTypes.score, 20)));
 		game.Do("wait 1");
 		int score = game.ud.score;

@@ -201,9 +201,9 @@ namespace UnityEngine
 			if (obj is GameObject go)
 			{
 				go.transform.parent = null;
-				foreach (var o in Hierarchy(go).ToList())
+				RemoveFromScene(go);
+				foreach (var o in Hierarchy(go))
 				{
-					RemoveFromScene(o);
 					o.destroyed = true;
 					foreach (var c in o.components) c.destroyed = true;
 				}
@@ -290,11 +290,13 @@ namespace UnityEngine
 					f.SetValue(target, v);
 				}
 				if (v is System.Array a && SerializableClass(t.GetElementType()))
-					for (int i = 0; i < a.Length; i++) if (a.GetValue(i) == null) a.SetValue(Activator.CreateInstance(t.GetElementType()), i);
-				if (v != null && SerializableClass(v.GetType()))
+					for (int i = 0; i < a.Length; i++)
+					{
+						if (a.GetValue(i) == null) a.SetValue(Activator.CreateInstance(t.GetElementType()), i);
+						SerializedDefaults(a.GetValue(i), depth + 1);
+					}
+				else if (v != null && SerializableClass(v.GetType()))
 					SerializedDefaults(v, depth + 1);
-				else if (v is System.Array arr && SerializableClass(t.GetElementType()))
-					foreach (var e in arr) SerializedDefaults(e, depth + 1);
 			}
 		}
 

@@ -196,6 +196,5 @@ namespace UnityEngine
 		[Obsolete("use Find")]
 		public Transform FindChild(string name) => Find(name);
 		public int childCount => children.Count;
-		public Transform GetChild(int i) => children[i];
 	}
 }

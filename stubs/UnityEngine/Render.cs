@@ -7,7 +7,7 @@ using System.Net.Http;
 
 namespace UnityEngine
 {
-	public enum RenderTextureFormat { ARGB32, RGB565 }
+	public enum RenderTextureFormat { RGB565 }
 
 	public class Shader : Object
 	{
@@ -48,7 +48,6 @@ namespace UnityEngine
 		public void SetTexture(string name, Texture value) => properties[name] = value;
 		public Texture GetTexture(string name) => Get<Texture>(name);
 		public void SetFloat(string name, float value) => properties[name] = value;
-		public float GetFloat(string name) => Get<float>(name);
 		public void SetColor(string name, Color value) => properties[name] = value;
 		public void SetTextureOffset(string name, Vector2 value) => offsets[name] = value;
 		public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out var v) ? v : Vector2.zero;

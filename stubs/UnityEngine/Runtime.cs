@@ -6,9 +6,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Escape, UpArrow, DownArrow, LeftArrow, RightArrow }
+	public enum KeyCode { Escape, UpArrow, DownArrow, LeftArrow, RightArrow }
 	public enum SystemLanguage { English, Korean }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { MiddleLeft, MiddleCenter, MiddleRight }
 
 	// A fixed step of 1/60 s a frame, so that runs repeat.
 	public static class Time

@@ -24,9 +24,10 @@ public static class Host
 		case "key": Engine.KeyUp(Enum.Parse<KeyCode>(p[1])); Engine.Step(); Engine.Step(); break;
 		case "click": Click(p[1]); break;
 		case "swipe": Swipe(p[1]); break;
+		case "screen": var wh = p[1].Split(' '); Screen.SetResolution(int.Parse(wh[0]), int.Parse(wh[1]), true); Engine.Step(); break;
 		case "show": foreach (var l in Words()) Console.WriteLine(l); break;
 		case "quit": Engine.quitRequested = true; break;
-		default: Console.WriteLine("commands: wait S | key NAME | click PATH | swipe up|down|left|right | show | quit"); break;
+		default: Console.WriteLine("commands: wait S | key NAME | screen W H | click PATH | swipe up|down|left|right | show | quit"); break;
 		}
 	}
 
@@ -64,11 +65,14 @@ public static class Host
 
 	static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-	// The scene, then the text of every active TextMesh with its path: the screen's words.
+	// The scene, the camera's viewport, the self-promotion image's size while shown, then the text of every active TextMesh with its path: the screen's words.
 	public static List<string> Words()
 	{
 		var gameMgr = (gameManager)GameObject.Find("gameManager").GetComponent("gameManager");
-		var words = new List<string> { "scene: " + gameMgr.scene };
+		var r = GameObject.Find("mainCam").GetComponent<Camera>().rect;
+		var words = new List<string> { "scene: " + gameMgr.scene, "view: " + string.Join(" ", new[] { r.x, r.y, r.width, r.height }.Select(v => Math.Round(v, 2).ToString(CultureInfo.InvariantCulture))) };
+		var selfAd = Find("selfAd");
+		if (selfAd) { var t = selfAd.GetComponent<Renderer>().material.mainTexture; words.Add("selfAd: " + t.width + " x " + t.height); }
 		foreach (TextMesh tm in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)))
 			if (!string.IsNullOrWhiteSpace(tm.text)) words.Add(PathOf(tm.transform) + ": " + tm.text.Replace("\n", " / "));
 		return words;

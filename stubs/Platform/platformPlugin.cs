@@ -1,7 +1,9 @@
 // Stand-in of the platform plugin that sat on the gameManager object: Google Play Games sign-in,
 // leaderboard and achievements, and the ad network. Those services are not rebuilt: sign-in,
 // scores and achievements are logged, every ad is ready and counts as watched to the end, and
-// nothing is ever bought.
+// nothing is ever bought. The store's new-version notice and the maker's self-promotion image
+// come from settings: BANACAT_NEW_VERSION (any value) and BANACAT_SELF_AD (the image's address).
+using System;
 using UnityEngine;
 
 public class platformPlugin : MonoBehaviour
@@ -9,6 +11,13 @@ public class platformPlugin : MonoBehaviour
 	gameManager gameMgr;
 
 	public void Awake() { gameMgr = GetComponent<gameManager>(); }
+
+	public void Start()
+	{
+		if (Environment.GetEnvironmentVariable("BANACAT_NEW_VERSION") != null) gameMgr.newVersion();
+		string selfAd = Environment.GetEnvironmentVariable("BANACAT_SELF_AD");
+		if (!string.IsNullOrEmpty(selfAd)) gameMgr.setSelfAd(selfAd);
+	}
 
 	public void login() => Debug.Log("[platform] login");
 	public void postScore(int score) => Debug.Log("[platform] postScore " + score);

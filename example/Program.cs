@@ -11,7 +11,9 @@ public static class Host
 	{
 		Scene.Build();
 		string line;
-		while (!Engine.quitRequested && (line = Console.ReadLine()) != null) Do(line);
+		while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
+			try { Do(line); }
+			catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is OverflowException || e is ArgumentException) { Do("help"); }
 	}
 
 	public static void Do(string line)

@@ -58,6 +58,7 @@ public class PlayRulesTests
 		pm.getTileItem(t);
 		game.Do("wait 0.1");
 		Assert.True(pm.flyMode);
+		Assert.Equal(10, Object.FindObjectsOfType(typeof(litePartcleLookAtCam)).Count(p => ((Component)p).transform.parent.name == "itemEffect(Clone)(particles)"));
 		Assert.Equal(0, t.itemType);
 		Assert.All(game.Get<uiBananaCount>("uiScenePlay/bananaCount").bananaPlanes, p => Assert.Equal(Vector2.zero, p.mat.mainTextureOffset));
 		Assert.True(game.RunUntil(() => !pm.flyMode, 30));

@@ -13,6 +13,7 @@ public class catShadow : MonoBehaviour
 	
 	public virtual void Main ()
 	{
-		rend = (Renderer)gameObject.AddComponent(typeof(MeshRenderer));
+		if (!rend) rend = (Renderer)GetComponent(typeof(Renderer));
+		if (!rend) rend = (Renderer)gameObject.AddComponent(typeof(MeshRenderer));
 	}
 }

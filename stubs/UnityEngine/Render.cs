@@ -191,7 +191,7 @@ namespace UnityEngine
 	}
 
 	// Downloads at once: file:// from disk, http(s) over the network; error on failure.
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		public readonly string url;
@@ -210,6 +210,8 @@ namespace UnityEngine
 			}
 			catch (Exception e) { error = e.Message; }
 		}
+
+		public void Dispose() => bytes = null;
 
 		// An image's size from its PNG header, else Unity's 8 x 8 placeholder.
 		public Texture2D texture

@@ -109,7 +109,7 @@ public class litePartcleEmitter : MonoBehaviour
 				particleData.orgMeshVertices = particleData.mesh.vertices;
 				particleData.meshVertices = particleData.mesh.vertices;
 			}
-			particleData.obj.active = false;
+			particleData.obj.active = true;
 		}
 		else
 		{

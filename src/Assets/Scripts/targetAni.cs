@@ -48,6 +48,7 @@ public class targetAni : MonoBehaviour
 			aniScale = true;
 		}
 		
+		targetAngle = tAngle;
 		if(targetAngle.x > 180)
 		{
 			targetAngle.x -= 360;
@@ -66,20 +67,31 @@ public class targetAni : MonoBehaviour
 		startScale = transform.localScale;
 		
 		targetPos = tPos;
-		targetAngle = tAngle;
 		targetScale = tScale;
 		
 		if(Mathf.Abs(targetAngle.x - startAngle.x - 360) < Mathf.Abs(targetAngle.x - startAngle.x))
 		{
 			targetAngle.x -= 360;
 		}
+		else if(Mathf.Abs(targetAngle.x - startAngle.x + 360) < Mathf.Abs(targetAngle.x - startAngle.x))
+		{
+			targetAngle.x += 360;
+		}
 		if(Mathf.Abs(targetAngle.y - startAngle.y - 360) < Mathf.Abs(targetAngle.y - startAngle.y))
 		{
 			targetAngle.y -= 360;
 		}
+		else if(Mathf.Abs(targetAngle.y - startAngle.y + 360) < Mathf.Abs(targetAngle.y - startAngle.y))
+		{
+			targetAngle.y += 360;
+		}
 		if(Mathf.Abs(targetAngle.z - startAngle.z - 360) < Mathf.Abs(targetAngle.z - startAngle.z))
 		{
 			targetAngle.z -= 360;
+		}
+		else if(Mathf.Abs(targetAngle.z - startAngle.z + 360) < Mathf.Abs(targetAngle.z - startAngle.z))
+		{
+			targetAngle.z += 360;
 		}
 		
 		aniSpeed = speed;

@@ -289,6 +289,7 @@ public class uiManager : MonoBehaviour
 			uiSelfAd.active = true;
 			((Renderer)uiSelfAd.GetComponent(typeof(Renderer))).material.mainTexture = www.texture;
 		}
+		www.Dispose();
 	}
 	
 	public virtual void Update ()

@@ -228,6 +228,7 @@ public class uiScoreNumber : MonoBehaviour
     {
         uiMgr = (uiManager)GameObject.Find("uiManager").GetComponent("uiManager");
         tLoader = (textLoader)GameObject.Find("gameManager").GetComponent("textLoader");
+        prevLang = -1;
         targetAniScript = (targetAni)gameObject.GetComponent(typeof(targetAni));
         gameMgr = (gameManager)GameObject.Find("gameManager").GetComponent("gameManager");
         playMgr = (playManager)GameObject.Find("playManager").GetComponent("playManager");

@@ -117,7 +117,7 @@ public class uiSprite : MonoBehaviour
 	{
 		if (isMesh)
 		{
-			if (gauge && gaugePrevValue != gaugeValue)
+			if (gauge && (gaugePrevValue != gaugeValue || !(gaugeValue > gaugeAlertValue)))
 			{
 				GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(gaugeMaxUvXpos - gaugeValue * gaugeMaxUvXpos, 0f));
 				if (!(gaugeValue > gaugeAlertValue))

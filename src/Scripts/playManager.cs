@@ -1166,8 +1166,8 @@ public class playManager : MonoBehaviour {
             {
                 groundTextObjNumber.textValue = createTileDistace;
                 if(lastCreateTile == null) groundTextObjNumber.obj.transform.localPosition = new Vector3(createPatternBaseX-0.75f,0,0);
-                else if(((tileData)lastCreateTile).type != tileTypes.left) groundTextObjNumber.obj.transform.localPosition = new Vector3(((tileData)lastCreateTile).pos.x-0.75f,0,0);
-                else groundTextObjNumber.obj.transform.localPosition = new Vector3(((tileData)lastCreateTile).pos.x-1.75f,0,0);
+                else if(lastCreateTile.type != tileTypes.left) groundTextObjNumber.obj.transform.localPosition = new Vector3(lastCreateTile.pos.x-0.75f,0,0);
+                else groundTextObjNumber.obj.transform.localPosition = new Vector3(lastCreateTile.pos.x-1.75f,0,0);
                 groundTextObjNumber.obj.transform.localEulerAngles = new Vector3(-mapPivotAngle,0,180);
                 groundTextObjNumber.tm.text = "<b><color='#ffffffff'><size=45>"+groundTextObjNumber.textValue+"</size>m</color></b>";
                 groundTextObjNumber.rend.enabled = true;
@@ -1178,8 +1178,8 @@ public class playManager : MonoBehaviour {
         {
             groundTextObjNumber.textValue = createTileDistace;
             if(lastCreateTile == null) groundTextObjNumber.obj.transform.localPosition = new Vector3(createPatternBaseX-0.75f,0,0);
-            else if(((tileData)lastCreateTile).type != tileTypes.left) groundTextObjNumber.obj.transform.localPosition = new Vector3(((tileData)lastCreateTile).pos.x-0.75f,0,0);
-            else groundTextObjNumber.obj.transform.localPosition = new Vector3(((tileData)lastCreateTile).pos.x-1.75f,0,0);
+            else if(lastCreateTile.type != tileTypes.left) groundTextObjNumber.obj.transform.localPosition = new Vector3(lastCreateTile.pos.x-0.75f,0,0);
+            else groundTextObjNumber.obj.transform.localPosition = new Vector3(lastCreateTile.pos.x-1.75f,0,0);
             groundTextObjNumber.obj.transform.localEulerAngles = new Vector3(-mapPivotAngle,0,180);
             groundTextObjNumber.tm.text = "<b><color='#ffffffff'>"+tLoader.getText(csvTypes.text,4)+" : <size=45>"+groundTextObjNumber.textValue+"</size>m</color></b>";
             groundTextObjNumber.rend.enabled = true;
@@ -1209,7 +1209,7 @@ public class playManager : MonoBehaviour {
             else randObjX = -1;
         }
 
-        if(ty%3 == 0) setBgObj((bgObjData)bgObjArr[(int)ty/3] , new Vector2(randObjX, ty));
+        if(ty%3 == 0) setBgObj((bgObjData)bgObjArr[ty/3] , new Vector2(randObjX, ty));
     }
     
     public virtual void removeTile(tileData t)
@@ -1257,7 +1257,7 @@ public class playManager : MonoBehaviour {
             if(y == tileYC) y = 0;
         }
 
-        return tiles[x , y] as tileData;
+        return tiles[x , y];
     }
     
     public virtual void resetMap(float startAngle)
@@ -1285,8 +1285,8 @@ public class playManager : MonoBehaviour {
                     tiles[j,i].rend.sharedMaterial = matActiveTile;
                     if(i%3 == 0)
                         if(i%2 == 0)
-                            setBgObj((bgObjData)bgObjArr[(int)i/3] , new Vector2(j+3+UnityEngine.Random.Range(0,2), i));
-                        else setBgObj((bgObjData)bgObjArr[(int)i/3] , new Vector2(j-3-UnityEngine.Random.Range(0,2), i));
+                            setBgObj((bgObjData)bgObjArr[i/3] , new Vector2(j+3+UnityEngine.Random.Range(0,2), i));
+                        else setBgObj((bgObjData)bgObjArr[i/3] , new Vector2(j-3-UnityEngine.Random.Range(0,2), i));
                 } else makeTile(tiles[j,i], tileTypes.none, false);
             }
         }
@@ -2040,7 +2040,7 @@ public class playManager : MonoBehaviour {
         //배경과 그라운드, mapPivot.localAngle 을 카메라 회전 상태에 맞춰가기
         if(gameMgr.scene == sceneTypes.play)
         {
-            camTurnTR = (int)stageLevel%2;
+            camTurnTR = stageLevel%2;
             if(camTurnTR == 0) camTurnTR = -1;
             camTurnTR*=-1;
             if(!flyMode)
@@ -2130,8 +2130,8 @@ public class playManager : MonoBehaviour {
 
     public virtual void Main()
     {
-        gameMgr = (gameManager)(GameObject.Find("gameManager").GetComponent("gameManager"));
-        playMgr = (playManager)(GameObject.Find("playManager").GetComponent("playManager"));
+        gameMgr = (gameManager)GameObject.Find("gameManager").GetComponent("gameManager");
+        playMgr = (playManager)GameObject.Find("playManager").GetComponent("playManager");
         ud = (userData)gameMgr.gameObject.GetComponent("userData");
         
         tLoader = (textLoader)gameMgr.gameObject.GetComponent("textLoader");
@@ -2140,7 +2140,7 @@ public class playManager : MonoBehaviour {
         mainCamTargetAniScript = (targetAni)GameObject.Find("mainCamPivot").GetComponent(typeof(targetAni));
         mainCam = GameObject.Find("mainCam").GetComponent<Camera>();
         
-        mainCamPivotAngle = mainCamPivot.transform.transform.localEulerAngles;
+        mainCamPivotAngle = mainCamPivot.transform.localEulerAngles;
         mainCamPivotTargetAngle = mainCamPivotAngle;
         
         preloadTileTypesParent = new GameObject();

@@ -100,10 +100,10 @@ public class litePartcleEmitter : MonoBehaviour
 		if (recycleParticlesArr.length == 0)
 		{
 			particleData = new particleData();
-			particleData.obj = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)(object)orgObj, this.transform.position, this.transform.rotation);
+			particleData.obj = (GameObject)UnityEngine.Object.Instantiate(orgObj, this.transform.position, this.transform.rotation);
 			particleData.obj.AddComponent<litePartcleLookAtCam>();
 			particleData.obj.transform.parent = particlesParent.transform;
-			if ((bool)((MeshFilter)particleData.obj.GetComponent(typeof(MeshFilter))))
+			if (particleData.obj.GetComponent(typeof(MeshFilter)))
 			{
 				particleData.mesh = ((MeshFilter)particleData.obj.GetComponent(typeof(MeshFilter))).mesh;
 				particleData.orgMeshVertices = particleData.mesh.vertices;
@@ -156,7 +156,7 @@ public class litePartcleEmitter : MonoBehaviour
 				}
 				if (!(nextCreateParticleTime > Time.time))
 				{
-					int num = (int)((float)Mathf.Ceil((Time.time - nextCreateParticleTime) / particlesCreateInterval) * (float)createParticleCount);
+					int num = (int)(Mathf.Ceil((Time.time - nextCreateParticleTime) / particlesCreateInterval) * createParticleCount);
 					if (num > 3)
 					{
 						num = 3;

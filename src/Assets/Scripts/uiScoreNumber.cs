@@ -207,7 +207,7 @@ public class uiScoreNumber : MonoBehaviour
             }
             else
             {
-                transform.parent = (Transform)null;
+                transform.parent = null;
                 targetAniScript.ani(new Vector3(0, 20, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 1), 0.5f);
             }
         }
@@ -215,7 +215,7 @@ public class uiScoreNumber : MonoBehaviour
 
     public virtual void Update()
     {
-        setNumberObjs(((long)(playMgr.currentDistance * 10)));
+        setNumberObjs((long)(playMgr.currentDistance * 10));
         if (bestScore.score != ud.score || prevLang != tLoader.lang)
         {
             bestScore.score = ud.score;

@@ -69,7 +69,7 @@ public class uiScrollList : MonoBehaviour
             v.id = i;
             if (i == 0)
             {
-                obj = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)(GameObject)Resources.Load("Prefabs/uiItemPlane", typeof(GameObject)), new Vector3(0, 0, 0), Quaternion.EulerAngles(0, 0, 0));
+                obj = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/uiItemPlane", typeof(GameObject)), new Vector3(0, 0, 0), Quaternion.EulerAngles(0, 0, 0));
                 v.obj = obj;
                 itemCBS = v.obj.GetComponent<Collider>().bounds.size;
                 itemViewCount = 1;
@@ -78,7 +78,7 @@ public class uiScrollList : MonoBehaviour
             {
                 if (!(itemCBS.x * scrollDirection.x * (i - 1) >= CBS.x) && !(itemCBS.y * scrollDirection.y * (i - 1) >= CBS.y))
                 {
-                    v.obj = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)obj, transform.position, transform.rotation);
+                    v.obj = (GameObject)UnityEngine.Object.Instantiate(obj, transform.position, transform.rotation);
                     ++itemViewCount;
                 }
             }

@@ -27,8 +27,8 @@ public class uiCodeInputWindow : MonoBehaviour {
 		this.transform.parent.gameObject.active = false;
 	}
 	public  virtual void Main () {
-		this.tLoader = (textLoader)(object)GameObject.Find("gameManager").GetComponent("textLoader");
-		this.selectCat = (uiSceneSelectCat)(object)GameObject.Find("uiSceneSelectCat").GetComponent("uiSceneSelectCat");
-		this.lcd = (TextMesh)(object)this.transform.FindChild("lcd").GetComponent(typeof(TextMesh));
+		this.tLoader = (textLoader)GameObject.Find("gameManager").GetComponent("textLoader");
+		this.selectCat = (uiSceneSelectCat)GameObject.Find("uiSceneSelectCat").GetComponent("uiSceneSelectCat");
+		this.lcd = (TextMesh)this.transform.FindChild("lcd").GetComponent(typeof(TextMesh));
 	}
 }

@@ -91,9 +91,9 @@ public class uiScene : MonoBehaviour {
 		}
 	}
 	public  virtual void Main() {
-		this.uiMgr = (uiManager)(object)GameObject.Find("uiManager").GetComponent("uiManager");
-		this.mainCam = (Camera)(object)GameObject.Find("mainCam").GetComponent(typeof(Camera));
-		this.targetAniScript = (targetAni)(object)this.gameObject.GetComponent(typeof(targetAni));
+		this.uiMgr = (uiManager)GameObject.Find("uiManager").GetComponent("uiManager");
+		this.mainCam = (Camera)GameObject.Find("mainCam").GetComponent(typeof(Camera));
+		this.targetAniScript = (targetAni)this.gameObject.GetComponent(typeof(targetAni));
 		alignCalc();
 	}
 }

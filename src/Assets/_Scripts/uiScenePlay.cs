@@ -76,16 +76,16 @@ public class uiScenePlay : MonoBehaviour {
 		this.prevDamage = playMgr.damage;
 	}
 	public  virtual void Main() {
-		this.gameMgr = (gameManager)(object)GameObject.Find("gameManager").GetComponent("gameManager");
-		this.playMgr = (playManager)(object)GameObject.Find("playManager").GetComponent("playManager");
+		this.gameMgr = (gameManager)GameObject.Find("gameManager").GetComponent("gameManager");
+		this.playMgr = (playManager)GameObject.Find("playManager").GetComponent("playManager");
 		
 		this.rttPlane = this.transform.FindChild("rttPlane").gameObject;
-		this.rttPlaneRend = (Renderer)(object)rttPlane.GetComponent(typeof(Renderer));
+		this.rttPlaneRend = (Renderer)rttPlane.GetComponent(typeof(Renderer));
 		this.textPause = this.transform.FindChild("textPause").gameObject;
 		this.btnPause = this.transform.FindChild("btnPause").gameObject;
 		this.iconPause = btnPause.transform.FindChild("icon13").gameObject;
 		this.iconPlay = btnPause.transform.FindChild("icon1").gameObject;
-		this.mainCam = (Camera)(object)GameObject.Find("mainCam").GetComponent(typeof(Camera));
+		this.mainCam = (Camera)GameObject.Find("mainCam").GetComponent(typeof(Camera));
 		this.rt = new RenderTexture(256, 256, 16, RenderTextureFormat.RGB565);
 		this.rttPlaneRend.material.shader = Shader.Find("Custom/unlitColorTransparent");
 		this.rttPlaneRend.material.color = new Color(0.250f, 0.250f, 0.250f, 1);
@@ -100,7 +100,7 @@ public class uiScenePlay : MonoBehaviour {
 			this.rtP[count].transform.localEulerAngles = new Vector3(0, 0, 0);
 			this.rtP[count].transform.localPosition = new Vector3(0, 0, 0.2f * count);
 			this.rtP[count].transform.localScale = new Vector3(1, 1, 1);
-			((Renderer)(object)this.rtP[count].GetComponent(typeof(Renderer))).material.color = new Color(0.250f, 0.250f, 0.250f, 1 / (float)(count+2));
+			((Renderer)this.rtP[count].GetComponent(typeof(Renderer))).material.color = new Color(0.250f, 0.250f, 0.250f, 1 / (float)(count+2));
 		}
 	}
 }

@@ -84,10 +84,10 @@ public class uiScenePlayFullScreenControlPlane : MonoBehaviour {
 		}
 	}
 	public  virtual void Main () {
-		this.gameMgr = (gameManager)(object)GameObject.Find("gameManager").GetComponent("gameManager");
-		this.uiMgr = (uiManager)(object)GameObject.Find("uiManager").GetComponent("uiManager");
-		this.mainCam = (Camera)(object)GameObject.Find("mainCam").GetComponent(typeof(Camera));
+		this.gameMgr = (gameManager)GameObject.Find("gameManager").GetComponent("gameManager");
+		this.uiMgr = (uiManager)GameObject.Find("uiManager").GetComponent("uiManager");
+		this.mainCam = (Camera)GameObject.Find("mainCam").GetComponent(typeof(Camera));
 		alignCalc();
-		this.playMgr = (playManager)(object)GameObject.Find("playManager").GetComponent("playManager");
+		this.playMgr = (playManager)GameObject.Find("playManager").GetComponent("playManager");
 	}
 }

@@ -15,7 +15,7 @@ public class uiSceneScore : MonoBehaviour {
 	public uiSceneScore(){
 	}
 	public  virtual void Awake () {
-		this.gameMgr = (gameManager)(object)GameObject.Find("gameManager").GetComponent("gameManager");
+		this.gameMgr = (gameManager)GameObject.Find("gameManager").GetComponent("gameManager");
 		
 		this.btnAd = this.transform.FindChild("btnAd").gameObject;
 	}
@@ -45,9 +45,9 @@ public class uiSceneScore : MonoBehaviour {
 		this.newRecordPlane.active = b;
 	}
 	public  virtual void Main () {
-		this.tLoader = (textLoader)(object)this.gameMgr.gameObject.GetComponent("textLoader");
+		this.tLoader = (textLoader)this.gameMgr.gameObject.GetComponent("textLoader");
 		
-		this.subBox = (uiSprite)(object)this.transform.FindChild("subBox0").GetComponent(typeof(uiSprite));
+		this.subBox = (uiSprite)this.transform.FindChild("subBox0").GetComponent(typeof(uiSprite));
 		this.coinEffectUI = this.transform.FindChild("coinEffectUI").gameObject;
 		this.newRecordPlane = this.transform.FindChild("newRecordPlane").gameObject;
 	}

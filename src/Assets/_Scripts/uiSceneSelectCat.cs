@@ -31,11 +31,11 @@ public class uiSceneSelectCat : MonoBehaviour {
 	public uiSceneSelectCat(){
 	}
 	public  virtual void Awake () {
-		this.gameMgr = (gameManager)(object)GameObject.Find("gameManager").GetComponent("gameManager");
-		this.tLoader = (textLoader)(object)this.gameMgr.gameObject.GetComponent("textLoader");
+		this.gameMgr = (gameManager)GameObject.Find("gameManager").GetComponent("gameManager");
+		this.tLoader = (textLoader)this.gameMgr.gameObject.GetComponent("textLoader");
 		
-		this.playMgr = (playManager)(object)GameObject.Find("playManager").GetComponent("playManager");
-		this.ud = (userData)(object)this.gameMgr.gameObject.GetComponent("userData");
+		this.playMgr = (playManager)GameObject.Find("playManager").GetComponent("playManager");
+		this.ud = (userData)this.gameMgr.gameObject.GetComponent("userData");
 	}
 	public  virtual void selectItem (int i)  {
 		this.selectCat = i;
@@ -178,6 +178,6 @@ public class uiSceneSelectCat : MonoBehaviour {
 		this.codeInputWindow = this.codeInputWindowBgPlane.transform.FindChild("codeInputWindow").gameObject;
 		this.magnetCheck = this.transform.FindChild("magnetCheck").gameObject;
 		this.catScrollList = this.transform.FindChild("catScrollList").gameObject;
-		this.itemText = (uiSprite)(object)this.transform.FindChild("itemText").GetComponent(typeof(uiSprite));
+		this.itemText = (uiSprite)this.transform.FindChild("itemText").GetComponent(typeof(uiSprite));
 	}
 }

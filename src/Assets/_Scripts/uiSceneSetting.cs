@@ -14,8 +14,8 @@ public class uiSceneSetting : MonoBehaviour {
 	public uiSceneSetting(){
 	}
 	public  virtual void Awake () {
-		this.gameMgr = (gameManager)(object)GameObject.Find("gameManager").GetComponent("gameManager");
-		this.tLoader = (textLoader)(object)this.gameMgr.gameObject.GetComponent("textLoader");
+		this.gameMgr = (gameManager)GameObject.Find("gameManager").GetComponent("gameManager");
+		this.tLoader = (textLoader)this.gameMgr.gameObject.GetComponent("textLoader");
 	}
 	public  virtual void setLang (int l)  {
 		int langIndex = this.tLoader.lang + l;
@@ -71,9 +71,9 @@ public class uiSceneSetting : MonoBehaviour {
 	public  virtual void Update () {
 	}
 	public  virtual void Main () {
-		this.ud = (userData)(object)this.gameMgr.gameObject.GetComponent("userData");
+		this.ud = (userData)this.gameMgr.gameObject.GetComponent("userData");
 		this.soundCheckBox = this.transform.FindChild("soundCheck").gameObject;
 		this.bgmCheckBox = this.transform.FindChild("bgmCheck").gameObject;
-		this.langText = (uiSprite)(object)this.transform.FindChild("langText").GetComponent(typeof(uiSprite));
+		this.langText = (uiSprite)this.transform.FindChild("langText").GetComponent(typeof(uiSprite));
 	}
 }

@@ -159,7 +159,7 @@ public class uiSprite : MonoBehaviour
 		gameMgr = (gameManager)GameObject.Find("gameManager").GetComponent("gameManager");
 		tLoader = (textLoader)gameMgr.gameObject.GetComponent("textLoader");
 		targetAniScript = (targetAni)gameObject.GetComponent(typeof(targetAni));
-		if ((bool)(MeshFilter)gameObject.GetComponent(typeof(MeshFilter)))
+		if (gameObject.GetComponent(typeof(MeshFilter)))
 		{
 			isMesh = true;
 			mesh = ((MeshFilter)GetComponent(typeof(MeshFilter))).mesh;

@@ -1,5 +1,4 @@
-// Stand-in of the UnityScript and Boo runtime that the converted scripts call.
-using System;
+// Stand-in of the UnityScript runtime that the converted scripts call.
 using System.Collections.Generic;
 
 namespace UnityScript.Lang
@@ -14,20 +13,10 @@ namespace UnityScript.Lang
 		public void RemoveAt(int index) => items.RemoveAt(index);
 		public void clear() => items.Clear();
 	}
-}
 
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
+	public static class UnityBuiltins
 	{
-		public static string op_Addition(string lhs, string rhs) => lhs + rhs;
-		public static string op_Addition(string lhs, object rhs) => lhs + rhs;
-		public static object Coerce(object value, Type toType) => value == null || toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType);
+		public static int parseInt(string value) => int.Parse(value);
+		public static int parseInt(float value) => (int)value;
 	}
-}
-
-public static class UnityBuiltins
-{
-	public static int parseInt(string value) => int.Parse(value);
-	public static int parseInt(float value) => (int)value;
 }

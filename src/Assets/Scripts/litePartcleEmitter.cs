@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -113,12 +112,7 @@ public class litePartcleEmitter : MonoBehaviour
 		}
 		else
 		{
-			object obj = recycleParticlesArr[recycleParticlesArr.length - 1];
-			if (!(obj is particleData))
-			{
-				obj = RuntimeServices.Coerce(obj, typeof(particleData));
-			}
-			particleData = (particleData)obj;
+			particleData = (particleData)recycleParticlesArr[recycleParticlesArr.length - 1];
 			recycleParticlesArr.pop();
 			particleData.obj.active = true;
 			particleData.obj.transform.position = this.transform.position;
@@ -179,12 +173,7 @@ public class litePartcleEmitter : MonoBehaviour
 		}
 		for (int k = 0; k < particlesArr.length; k++)
 		{
-			object obj = particlesArr[k];
-			if (!(obj is particleData))
-			{
-				obj = RuntimeServices.Coerce(obj, typeof(particleData));
-			}
-			pd = (particleData)obj;
+			pd = (particleData)particlesArr[k];
 			if (!(pd.startTime + pd.lifeDuration > Time.time))
 			{
 				recycleParticlesArr.push(pd);
@@ -196,12 +185,7 @@ public class litePartcleEmitter : MonoBehaviour
 		}
 		for (int l = 0; l < particlesArr.length; l++)
 		{
-			object obj2 = particlesArr[l];
-			if (!(obj2 is particleData))
-			{
-				obj2 = RuntimeServices.Coerce(obj2, typeof(particleData));
-			}
-			pd = (particleData)obj2;
+			pd = (particleData)particlesArr[l];
 			pdCurrentTime = Time.time - pd.startTime;
 			float t = pdCurrentTime / pd.lifeDuration;
 			float num3 = Mathf.Sin(t * (float)Math.PI);
@@ -216,6 +200,6 @@ public class litePartcleEmitter : MonoBehaviour
 	public virtual void Main()
 	{
 		particlesParent = new GameObject();
-		particlesParent.name = RuntimeServices.op_Addition(this.gameObject.name, "(particles)");
+		particlesParent.name = this.gameObject.name + "(particles)";
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class bestScoreClass
@@ -79,7 +78,7 @@ public class uiScoreNumber : MonoBehaviour
     {
         for (int i = 0; i < 10; ++i)
         {
-            obj.transform.FindChild(RuntimeServices.op_Addition("n", i)).gameObject.active = false;
+            obj.transform.FindChild("n" + i).gameObject.active = false;
         }
         obj.transform.FindChild("rest").gameObject.active = false;
         obj.transform.FindChild("period").gameObject.active = false;
@@ -104,7 +103,7 @@ public class uiScoreNumber : MonoBehaviour
                     }
                     else
                     {
-                        obj.transform.FindChild(RuntimeServices.op_Addition("n", s)).gameObject.active = true;
+                        obj.transform.FindChild("n" + s).gameObject.active = true;
                     }
                 }
             }
@@ -115,7 +114,7 @@ public class uiScoreNumber : MonoBehaviour
 
     public virtual void setNumberObjs(long v)
     {
-        numberValueString = RuntimeServices.op_Addition(setPriceInput(v.ToString()), "m");
+        numberValueString = setPriceInput(v.ToString()) + "m";
         int f = numberValueString.Length;
         if (f > digit)
         {
@@ -181,11 +180,11 @@ public class uiScoreNumber : MonoBehaviour
         {
             if (i > 1 && i % 3 == 1)
             {
-                str2 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(str.Substring(str.Length - i, 1), ","), str2);
+                str2 = str.Substring(str.Length - i, 1) + "," + str2;
             }
             else
             {
-                str2 = RuntimeServices.op_Addition(str.Substring(str.Length - i, 1), str2);
+                str2 = str.Substring(str.Length - i, 1) + str2;
             }
         }
         return str2;
@@ -219,7 +218,7 @@ public class uiScoreNumber : MonoBehaviour
         if (bestScore.score != ud.score || prevLang != tLoader.lang)
         {
             bestScore.score = ud.score;
-            bestScore.tm.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(tLoader.getText(csvTypes.text, 4), " : "), bestScore.score.ToString()), "m");
+            bestScore.tm.text = tLoader.getText(csvTypes.text, 4) + " : " + bestScore.score.ToString() + "m";
             prevLang = tLoader.lang;
         }
     }

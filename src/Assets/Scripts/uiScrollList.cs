@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class itemClass
@@ -84,7 +83,7 @@ public class uiScrollList : MonoBehaviour
             }
             if (v.obj)
             {
-                v.obj.name = RuntimeServices.op_Addition("item", i);
+                v.obj.name = "item" + i;
                 v.obj.transform.parent = transform;
                 zeroPoint = new Vector2(-CBS.x, CBS.y) / 2 - new Vector2(-itemCBS.x, itemCBS.y) / 2;
                 v.obj.transform.localPosition = new Vector3(zeroPoint.x, zeroPoint.y, 0) + new Vector3(itemCBS.x * scrollDirection.x * i, -itemCBS.y * scrollDirection.y * i, 0);
@@ -121,7 +120,7 @@ public class uiScrollList : MonoBehaviour
             stepScrollValueP2.y = stepScrollValueP1.y - stepScrollValueP1.y % itemCBS.y - listCenterPos.y + itemCBS.y / 2;
         }
         selectItem = c;
-        Debug.Log(RuntimeServices.op_Addition("setSelectItem : ", c));
+        Debug.Log("setSelectItem : " + c);
     }
 
     public virtual void getSelectItem()
@@ -239,25 +238,25 @@ public class uiScrollList : MonoBehaviour
                 if (!(v.obj.transform.localPosition.y < zeroPoint.y + itemCBS.y))
                 {
                     v.id = (v.id + itemViewCount);
-                    v.obj.name = RuntimeServices.op_Addition("item", v.id);
+                    v.obj.name = "item" + v.id;
                     applyTex(v);
                 }
                 if (!(v.obj.transform.localPosition.y >= zeroPoint.y - itemCBS.y * (itemViewCount - 1)))
                 {
                     v.id = (v.id - itemViewCount);
-                    v.obj.name = RuntimeServices.op_Addition("item", v.id);
+                    v.obj.name = "item" + v.id;
                     applyTex(v);
                 }
                 if (!(v.obj.transform.localPosition.x > zeroPoint.x - itemCBS.x))
                 {
                     v.id = (v.id + itemViewCount);
-                    v.obj.name = RuntimeServices.op_Addition("item", v.id);
+                    v.obj.name = "item" + v.id;
                     applyTex(v);
                 }
                 if (!(v.obj.transform.localPosition.x <= zeroPoint.x + itemCBS.x * (itemViewCount - 1)))
                 {
                     v.id = (v.id - itemViewCount);
-                    v.obj.name = RuntimeServices.op_Addition("item", v.id);
+                    v.obj.name = "item" + v.id;
                     applyTex(v);
                 }
                 if (v.id < 0 || itemArr.length - 1 < v.id)
@@ -284,7 +283,7 @@ public class uiScrollList : MonoBehaviour
         {
             if (ud.item[item.id])
             {
-                item.mat.SetTexture("_CatTex", (Texture)Resources.Load(RuntimeServices.op_Addition("Textures/catThumnail", item.id), typeof(Texture)));
+                item.mat.SetTexture("_CatTex", (Texture)Resources.Load("Textures/catThumnail" + item.id, typeof(Texture)));
             }
             else
             {

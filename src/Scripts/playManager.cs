@@ -571,7 +571,6 @@ public class playManager : MonoBehaviour {
     public virtual void createLevelTile(int ty)
     {
         tileTypes tileType = tileTypes.center;
-        bool possible = true;
         lastCreateTile = null;
         int i;
         tileData t;
@@ -603,9 +602,9 @@ public class playManager : MonoBehaviour {
                         if(i >= tileXC-4) tileType = tileTypes.left;
                     }
                             
-                    bool create = new bool();
+                    bool create = false;
                     //타일 점프 제한
-                    if(getTile(i, ty-1).connect == possible)
+                    if(getTile(i, ty-1).connect)
                     {
                         if(getTile(i, ty-1).type == tileTypes.center || getTile(i, ty-1).type == tileTypes.thorn || getTile(i, ty-1).type == tileTypes.none) 
                         {
@@ -632,7 +631,7 @@ public class playManager : MonoBehaviour {
                         }
                     }
 
-                    if(getTile(i, ty-2).type == tileTypes.center && getTile(i, ty-2).connect == possible && getTile(i, ty-1).type == tileTypes.none) 
+                    if(getTile(i, ty-2).type == tileTypes.center && getTile(i, ty-2).connect && getTile(i, ty-1).type == tileTypes.none) 
                     {
                         create = true;
                         if(rnd3 < 8) tileType = tileTypes.thorn;
@@ -690,7 +689,7 @@ public class playManager : MonoBehaviour {
                                 }
                             }
 
-                            if(flyMode == possible && currentDistance>=flyModeEndDistance && !flyModeEndTileCreated)
+                            if(flyMode && currentDistance>=flyModeEndDistance && !flyModeEndTileCreated)
                             {
                                 createPattern = 12;
                                 if(tileType == tileTypes.left) createPatternBaseX -= 1;
@@ -743,7 +742,7 @@ public class playManager : MonoBehaviour {
                 }
                 createPatternCurrentStep++;
 
-                if(flyMode == possible && currentDistance>=flyModeEndDistance && !flyModeEndTileCreated)
+                if(flyMode && currentDistance>=flyModeEndDistance && !flyModeEndTileCreated)
                 {
                     createPattern = 12;
                     if(tileType == tileTypes.left) createPatternBaseX -= 1;
@@ -1572,7 +1571,7 @@ public class playManager : MonoBehaviour {
 
                         if(!controlPossible)
                         {
-                            bool isControlTile = new bool();
+                            bool isControlTile = false;
                             
                             if(getTile(x+1,y-1).type == tileTypes.left)
                             {

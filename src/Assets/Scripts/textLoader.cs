@@ -22,11 +22,11 @@ public class textLoader : MonoBehaviour
 		
 		var returnArr = new string[lineList.Length, itemList.Length];
 		
-		for(var i = 0; (i < lineList.Length); i++)
+		for(var i = 0; i < lineList.Length; i++)
 		{	
 			itemList = lineList[i].Split(new char[]{","[0]});
 			
-			for(var j = 0; (j < itemList.Length); j++)
+			for(var j = 0; j < itemList.Length; j++)
 			{
 				returnArr[i, j] = itemList[j].Replace("<br>", "\n").Replace("&#44;", ",");
 			}
@@ -37,7 +37,7 @@ public class textLoader : MonoBehaviour
 	
 	public virtual int getLangCode ()
 	{
-		int i = default(int);
+		int i;
 		
 		if(Application.systemLanguage == SystemLanguage.Korean)
 		{

@@ -63,16 +63,10 @@ public class uiManager : MonoBehaviour
 		
 		var rect = mainCam.rect;
 		rect.x = setViewPos.x;
+		rect.y = setViewPos.y;
+		rect.width = setViewRect.x;
+		rect.height = setViewRect.y;
 		mainCam.rect = rect;
-		var rect01 = mainCam.rect;
-		rect01.y = setViewPos.y;
-		mainCam.rect = rect01;
-		var rect02 = mainCam.rect;
-		rect02.width = setViewRect.x;
-		mainCam.rect = rect02;
-		var rect03 = mainCam.rect;
-		rect03.height = setViewRect.y;
-		mainCam.rect = rect03;
 	}
 	
 	public virtual void Start ()
@@ -224,11 +218,9 @@ public class uiManager : MonoBehaviour
 	
 	public virtual void activeMagnetAdBtn (bool b)
 	{
-		var checkValue = true;
-		
-		if(b == checkValue)
+		if(b)
 		{
-			if(ud.magnetAdWatched == checkValue)
+			if(ud.magnetAdWatched)
 			{
 				b = false;
 			}

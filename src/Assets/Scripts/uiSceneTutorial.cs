@@ -119,8 +119,7 @@ public class uiSceneTutorial : MonoBehaviour
 
     public virtual void hide()
     {
-        bool b = true;
-        if (visible != b) return;
+        if (!visible) return;
         visible = false;
         targetFovScript.fovAni(55f, 1f);
     }

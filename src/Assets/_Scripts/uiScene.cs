@@ -27,32 +27,32 @@ public class uiScene : MonoBehaviour {
 		this.mainCamRT = this.mainCam.ScreenToWorldPoint(new Vector3(Screen.width, 0, this.depth));
 		this.mainCamRB = this.mainCam.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, this.depth));
 		this.uiScale = new Vector3(Vector3.Distance(this.mainCamLT, this.mainCamRT), Vector3.Distance(this.mainCamRT, this.mainCamRB), 1);
-		float num;
+		float scale;
 		Vector3 localEulerAngles;
+		Vector3 localPosition;
 		localEulerAngles = transform.localEulerAngles;
 		localEulerAngles.y = 180;
 		transform.localEulerAngles = localEulerAngles;
-		localEulerAngles = transform.localPosition;
-		localEulerAngles.z = this.depth;
-		transform.localPosition = localEulerAngles;
-		num = ((this.uiScale.y / this.uiMgr.baseResolusion.y) * 100.0f);
-		this.transform.localScale = new Vector3(num, num, num);
+		localPosition = transform.localPosition;
+		localPosition.z = this.depth;
+		transform.localPosition = localPosition;
+		scale = this.uiScale.y / this.uiMgr.baseResolusion.y * 100.0f;
+		this.transform.localScale = new Vector3(scale, scale, scale);
 		if (!this.visible)
 		{
 			if (!this.yAni)
 			{
-				localEulerAngles = transform.localPosition;
-				localEulerAngles.x = (this.uiMgr.baseResolusion.x * this.transform.localScale.x) / 100;
-				transform.localPosition = localEulerAngles;
+				localPosition = transform.localPosition;
+				localPosition.x = this.uiMgr.baseResolusion.x * this.transform.localScale.x / 100;
+				transform.localPosition = localPosition;
 			}
 			else
 			{
-				localEulerAngles = transform.localPosition;
-				localEulerAngles.y = -(this.uiMgr.baseResolusion.y * this.transform.localScale.y) / 100;
-				transform.localPosition = localEulerAngles;
+				localPosition = transform.localPosition;
+				localPosition.y = -(this.uiMgr.baseResolusion.y * this.transform.localScale.y) / 100;
+				transform.localPosition = localPosition;
 			}
 		}
-		return;
 	}
 	
 	public  virtual void show() {
@@ -62,7 +62,7 @@ public class uiScene : MonoBehaviour {
 		};
 	}
 	public  virtual void hide() {
-		if( true == visible ) {
+		if( visible ) {
 			visible = false;
 			if( !yAni)
 				targetAniScript.ani(new Vector3(-uiMgr.baseResolusion.x * transform.localScale.x / 100, transform.localPosition.y, transform.localPosition.z), transform.localEulerAngles, transform.localScale, 0.5f);
@@ -74,17 +74,14 @@ public class uiScene : MonoBehaviour {
 	}
 	public  virtual void Update() {
 		if(!visible && targetAniScript.aniEnd) {
-			float num;
 			Vector3 localPosition;
 			if(!yAni) {
-				num = uiMgr.baseResolusion.x * transform.localScale.x / 100;
 				localPosition = transform.localPosition;
-				localPosition.x = num;
+				localPosition.x = uiMgr.baseResolusion.x * transform.localScale.x / 100;
 				transform.localPosition = localPosition;
 			} else {
-				num = -uiMgr.baseResolusion.y * transform.localScale.y / 100;
 				localPosition = transform.localPosition;
-				localPosition.y = num;
+				localPosition.y = -uiMgr.baseResolusion.y * transform.localScale.y / 100;
 				transform.localPosition = localPosition;
 			}
 			transform.gameObject.active = false;

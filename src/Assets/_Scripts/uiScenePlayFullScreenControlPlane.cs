@@ -30,6 +30,7 @@ public class uiScenePlayFullScreenControlPlane : MonoBehaviour {
 	public  virtual void alignCalc()
 	{
 		Vector3 localEulerAngles;
+		Vector3 localPosition;
 		this.mainCamLT = this.mainCam.ScreenToWorldPoint(new Vector3(0, 0, this.depth));
 		this.mainCamRT = this.mainCam.ScreenToWorldPoint(new Vector3(Screen.width, 0, this.depth));
 		this.mainCamRB = this.mainCam.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, this.depth));
@@ -37,11 +38,10 @@ public class uiScenePlayFullScreenControlPlane : MonoBehaviour {
 		localEulerAngles = transform.localEulerAngles;
 		localEulerAngles.y = 180;
 		transform.localEulerAngles = localEulerAngles;
-		localEulerAngles = transform.localPosition;
-		localEulerAngles.z = this.depth;
-		transform.localPosition = localEulerAngles;
+		localPosition = transform.localPosition;
+		localPosition.z = this.depth;
+		transform.localPosition = localPosition;
 		this.transform.localScale = this.uiScale;
-		return;
 	}
 	public  virtual void OnMouseDown () {
 		this.startPos.x = Input.mousePosition.x;

@@ -2079,9 +2079,9 @@ public class playManager : MonoBehaviour {
         if(stageLevel < stageLevelValue.length && !gameMgr.tutorial && !gameMgr.magnetDemo)
         {
             int i = stageLevel;
-            float f2 = Convert.ToSingle(stageLevelValue[i]);
+            float stageDistance = Convert.ToSingle(stageLevelValue[i]);
             if(i < stageLevelValue.length-1)
-                for(; currentDistance >= f2; f2 = Convert.ToSingle(stageLevelValue[i])) i++;
+                for(; currentDistance >= stageDistance; stageDistance = Convert.ToSingle(stageLevelValue[i])) i++;
             if(stageLevel < i)
                 setStage(i);
         }

@@ -150,12 +150,12 @@ public class litePartcleEmitter : MonoBehaviour
 				}
 				if (!(nextCreateParticleTime > Time.time))
 				{
-					int num = (int)(Mathf.Ceil((Time.time - nextCreateParticleTime) / particlesCreateInterval) * createParticleCount);
-					if (num > 3)
+					int createCount = (int)(Mathf.Ceil((Time.time - nextCreateParticleTime) / particlesCreateInterval) * createParticleCount);
+					if (createCount > 3)
 					{
-						num = 3;
+						createCount = 3;
 					}
-					for (int i = 0; i < num; i++)
+					for (int i = 0; i < createCount; i++)
 					{
 						createParticle();
 					}

@@ -8,7 +8,7 @@ public class targetFov : MonoBehaviour
 	float aniStartTime;
 	bool aniFov;
 	float startFov;
-	float ba;
+	float endFov;
 	float aniSpeed;
 	
 	public bool aniEnd;
@@ -30,7 +30,7 @@ public class targetFov : MonoBehaviour
 		
 		startFov = mainCam.fieldOfView;
 		
-		ba = tFov;
+		endFov = tFov;
 		
 		aniSpeed = speed;
 		
@@ -40,7 +40,7 @@ public class targetFov : MonoBehaviour
 	public virtual void Start ()
 	{
 		startFov = mainCam.fieldOfView;
-		ba = mainCam.fieldOfView;
+		endFov = mainCam.fieldOfView;
 	}
 	
 	public virtual void Update ()
@@ -49,7 +49,7 @@ public class targetFov : MonoBehaviour
 		{
 			if(aniFov)
 			{
-				mainCam.fieldOfView = startFov + (ba - startFov) * Mathf.Sin((Time.time - aniStartTime) / aniSpeed * Mathf.Asin(1));
+				mainCam.fieldOfView = startFov + (endFov - startFov) * Mathf.Sin((Time.time - aniStartTime) / aniSpeed * Mathf.Asin(1));
 			}
 		}
 		else
@@ -58,7 +58,7 @@ public class targetFov : MonoBehaviour
 			{
 				if(aniFov)
 				{
-					mainCam.fieldOfView = ba;
+					mainCam.fieldOfView = endFov;
 					aniFov = false;
 				}
 				

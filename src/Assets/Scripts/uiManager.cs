@@ -144,7 +144,7 @@ public class uiManager : MonoBehaviour
 			uiSceneCoin.SendMessage("show");
 			uiSceneCoin.SendMessage("coinTop");
 			gameMgr.SendMessage("adIsReady");
-			uiSceneScore.SendMessage("showNewRecord", snr);
+			uiSceneScore.SendMessage("showNewRecord", newRecord);
 		}
 		else if(scene == sceneTypes.setting)
 		{
@@ -204,11 +204,11 @@ public class uiManager : MonoBehaviour
 		}
 	}
 	
-	bool snr;
+	bool newRecord;
 	
 	public virtual void showNewRecord (bool b)
 	{
-		snr = b;
+		newRecord = b;
 	}
 	
 	public virtual void activeAdBtn (bool b)

@@ -45,11 +45,11 @@ public class uiSprite : MonoBehaviour
 
 	public virtual void setColor(Color sColor)
 	{
-		int num = 0;
-		while (num < vertices.Length)
+		int i = 0;
+		while (i < vertices.Length)
 		{
-			colors[num] = sColor;
-			num++;
+			colors[i] = sColor;
+			i++;
 		}
 		mesh.colors = colors;
 	}
@@ -99,16 +99,16 @@ public class uiSprite : MonoBehaviour
 			{
 				setCsvText(uiText.csvText.db, uiText.csvText.id);
 			}
-			setRenderQueue setRenderQueue2 = uiText.tmObj.AddComponent<setRenderQueue>();
+			setRenderQueue textRenderQueue = uiText.tmObj.AddComponent<setRenderQueue>();
 			if (!uiText.renderQueueBaseObject)
 			{
-				setRenderQueue2.baseObject = gameObject;
+				textRenderQueue.baseObject = gameObject;
 			}
 			else
 			{
-				setRenderQueue2.baseObject = uiText.renderQueueBaseObject;
+				textRenderQueue.baseObject = uiText.renderQueueBaseObject;
 			}
-			setRenderQueue2.renderQueue = uiText.renderQueue;
+			textRenderQueue.renderQueue = uiText.renderQueue;
 		}
 	}
 
@@ -121,8 +121,8 @@ public class uiSprite : MonoBehaviour
 				GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(gaugeMaxUvXpos - gaugeValue * gaugeMaxUvXpos, 0f));
 				if (!(gaugeValue > gaugeAlertValue))
 				{
-					float num = Mathf.Sin(Time.time * 15f) * 0.5f + 0.5f;
-					setColor(color * num + subColor * (1f - num));
+					float blink = Mathf.Sin(Time.time * 15f) * 0.5f + 0.5f;
+					setColor(color * blink + subColor * (1f - blink));
 				}
 				else
 				{

@@ -1883,15 +1883,15 @@ public class playManager : MonoBehaviour {
                         }
                         else if(t.type == tileTypes.jump) 
                         {
-                            float temp = (1-(currentAngle/10)/0.5f)*45.0f*0.017453293f;
-                            v = cat.transform.localPosition; v.y = 5+Mathf.Sin(temp); cat.transform.localPosition = v;
+                            float jumpAngle = (1-(currentAngle/10)/0.5f)*45.0f*Mathf.Deg2Rad;
+                            v = cat.transform.localPosition; v.y = 5+Mathf.Sin(jumpAngle); cat.transform.localPosition = v;
                         }
 
                         if(t1.type == tileTypes.jump/*타일 점프*/)
                         {
                             catPos.x = t1.pos.x;
-                            float temp = (1-(currentAngle/10)/0.5f)*45.0f*0.017453293f;
-                            v = cat.transform.localPosition; v.y = 5+Mathf.Sin(90.0f*0.017453293f+temp); cat.transform.localPosition = v;
+                            float jumpAngle = (1-(currentAngle/10)/0.5f)*45.0f*Mathf.Deg2Rad;
+                            v = cat.transform.localPosition; v.y = 5+Mathf.Sin(90.0f*Mathf.Deg2Rad+jumpAngle); cat.transform.localPosition = v;
                             v = cat.transform.localEulerAngles; v.y = 0; cat.transform.localEulerAngles = v;
                         }
                         else if(t2.type == tileTypes.jump && t.pos.x != t2.pos.x /*타일 점프*/)
@@ -1928,15 +1928,15 @@ public class playManager : MonoBehaviour {
                         }
                         else if(t.type == tileTypes.jump) 
                         {
-                            float temp = (45.0f + (360-currentAngle)/5.0f*45.0f)*0.017453293f;
-                            v = cat.transform.localPosition; v.y = 5+Mathf.Sin(temp); cat.transform.localPosition = v;
+                            float jumpAngle = (45.0f + (360-currentAngle)/5.0f*45.0f)*Mathf.Deg2Rad;
+                            v = cat.transform.localPosition; v.y = 5+Mathf.Sin(jumpAngle); cat.transform.localPosition = v;
                         }
 
                         if(t1.type == tileTypes.jump/*타일 점프*/)
                         {
                             catPos.x = t1.pos.x;
-                            float temp = (135+(360-currentAngle)/5.0f*45.0f)*0.017453293f;
-                            v = cat.transform.localPosition; v.y = 5+Mathf.Sin(temp); cat.transform.localPosition = v;
+                            float jumpAngle = (135+(360-currentAngle)/5.0f*45.0f)*Mathf.Deg2Rad;
+                            v = cat.transform.localPosition; v.y = 5+Mathf.Sin(jumpAngle); cat.transform.localPosition = v;
                             v = cat.transform.localEulerAngles; v.y = 0; cat.transform.localEulerAngles = v;
                         }
                         else if(t2.type == tileTypes.jump && t.pos.x != t2.pos.x /*타일 점프*/)
@@ -1982,8 +1982,8 @@ public class playManager : MonoBehaviour {
                 if(currentTime < (flyModeEndTileCreatedTime+1.5f))
                 {
                     float aniValue = (currentTime - flyModeEndTileCreatedTime)/1.5f;
-                    if(aniValue < 0.5f) aniValue = (1-Mathf.Sin((1+aniValue*2) * 90f*0.017453293f)) * 0.5f;
-                    else aniValue = 0.5f+(Mathf.Sin((aniValue-0.5f)*2.0f*90.0f*0.017453293f))*0.5f;
+                    if(aniValue < 0.5f) aniValue = (1-Mathf.Sin((1+aniValue*2) * 90f*Mathf.Deg2Rad)) * 0.5f;
+                    else aniValue = 0.5f+(Mathf.Sin((aniValue-0.5f)*2.0f*90.0f*Mathf.Deg2Rad))*0.5f;
                     catPos.x = flyModeEndTileCreatedCatPosX + (flyModeEndTile.pos.x - flyModeEndTileCreatedCatPosX)*(aniValue);
                 } else catPos.x = flyModeEndTile.pos.x;
             }

@@ -107,6 +107,7 @@ namespace UnityEngine
 	{
 		public const float PI = (float)Math.PI;
 		public const float Rad2Deg = 180f / PI;
+		public const float Deg2Rad = PI / 180f;
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Asin(float f) => (float)Math.Asin(f);
 		public static float Abs(float f) => Math.Abs(f);

@@ -188,9 +188,7 @@ public class litePartcleEmitter : MonoBehaviour
 			pd = (particleData)particlesArr[l];
 			pdCurrentTime = Time.time - pd.startTime;
 			float t = pdCurrentTime / pd.lifeDuration;
-			float num3 = Mathf.Sin(t * (float)Math.PI);
-			Vector3 vector = particlesScaleMin + (particlesScaleMax - particlesScaleMin) * num3;
-			scaleParticle(pd, vector);
+			scaleParticle(pd, particlesScaleMin + (particlesScaleMax - particlesScaleMin) * Mathf.Sin(t * Mathf.PI));
 			pd.obj.transform.localEulerAngles = pd.currentAngle + this.transform.localEulerAngles;
 			pd.obj.transform.Translate(0f, 0f, pd.speed * Time.deltaTime);
 		}

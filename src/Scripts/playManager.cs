@@ -1383,11 +1383,11 @@ public class playManager : MonoBehaviour {
         c *= 10;
         int achDis;
         achDis = 2000;
-        if(!(p >= achDis) && !(achDis >= c)) gameMgr.SendMessage("unlockAchievement","YOUR_ACHIEVEMENT_ID_2000");
+        if(p < achDis && achDis < c) gameMgr.SendMessage("unlockAchievement","YOUR_ACHIEVEMENT_ID_2000");
         achDis = 4000;
-        if(!(p >= achDis) && !(achDis >= c)) gameMgr.SendMessage("unlockAchievement","YOUR_ACHIEVEMENT_ID_4000");
+        if(p < achDis && achDis < c) gameMgr.SendMessage("unlockAchievement","YOUR_ACHIEVEMENT_ID_4000");
         achDis = 6000;
-        if(!(p >= achDis) && !(achDis >= c)) gameMgr.SendMessage("unlockAchievement","YOUR_ACHIEVEMENT_ID_6000");
+        if(p < achDis && achDis < c) gameMgr.SendMessage("unlockAchievement","YOUR_ACHIEVEMENT_ID_6000");
     }
     
     private Array bgObjArr = new Array();
@@ -1465,15 +1465,15 @@ public class playManager : MonoBehaviour {
         {
             mainCamTileTarget = catPos.x;
         }
-        if(!(mainCamTileSmoothTarget >= mainCamTileTarget))
+        if(mainCamTileSmoothTarget < mainCamTileTarget)
         {
             mainCamTileSmoothTarget += 4f*Time.deltaTime;
-            if(!(mainCamTileSmoothTarget <= mainCamTileTarget)) mainCamTileSmoothTarget = mainCamTileTarget;
+            if(mainCamTileSmoothTarget > mainCamTileTarget) mainCamTileSmoothTarget = mainCamTileTarget;
         }
-        if(!(mainCamTileSmoothTarget <= mainCamTileTarget))
+        if(mainCamTileSmoothTarget > mainCamTileTarget)
         {
             mainCamTileSmoothTarget -= 4f*Time.deltaTime;
-            if(!(mainCamTileSmoothTarget >= mainCamTileTarget)) mainCamTileSmoothTarget = mainCamTileTarget;
+            if(mainCamTileSmoothTarget < mainCamTileTarget) mainCamTileSmoothTarget = mainCamTileTarget;
         }
         mainCamTileTargetXSum = 0f;
         mainCamTileTargetXSumCount = 0f;
@@ -1487,7 +1487,7 @@ public class playManager : MonoBehaviour {
             if(currentAngle > 360) currentAngle -= 360;
             //타일 생성
             t = tiles[0,y];
-            if(!(t.prevFrameAngle <= 270) && !(270 <= currentAngle) && gameMgr.scene == sceneTypes.play && damage != damageTypes.wait) createLevelTile(y);
+            if(t.prevFrameAngle > 270 && currentAngle < 270 && gameMgr.scene == sceneTypes.play && damage != damageTypes.wait) createLevelTile(y);
             
             for(int x=0; x<tileXC; x++)
             {
@@ -1498,7 +1498,7 @@ public class playManager : MonoBehaviour {
                 t.currentAngle = currentAngle;
                 
                 //catOn이 false이고 범위 안일 때만 체크
-                if(!(currentAngle <= createTilePossibleStartLine) && !(currentAngle >= createTilePossibleEndLine) && !t.catOn)
+                if(currentAngle > createTilePossibleStartLine && currentAngle < createTilePossibleEndLine && !t.catOn)
                 {
                     if(t.type != tileTypes.none)
                     {
@@ -1599,7 +1599,7 @@ public class playManager : MonoBehaviour {
                     }
                 }
 
-                if(!(currentAngle < 75) && !(currentAngle >= 85))
+                if(currentAngle >= 75 && currentAngle < 85)
                 {
                     if(currentAngle >= 75 && currentAngle < 85 && t.type != tileTypes.none)
                     {
@@ -1610,7 +1610,7 @@ public class playManager : MonoBehaviour {
 
                 if(gameMgr.tutorial)
                 {
-                    if(!(currentAngle < 45) && !(currentAngle >= 55) && controlPossible && object.ReferenceEquals(t,controlTile) && !object.ReferenceEquals(t,prevTutorialTile))
+                    if(currentAngle >= 45 && currentAngle < 55 && controlPossible && object.ReferenceEquals(t,controlTile) && !object.ReferenceEquals(t,prevTutorialTile))
                     {
                         if(tutorialPlayerTurn == 0)
                         {
@@ -1661,7 +1661,7 @@ public class playManager : MonoBehaviour {
                 {
                     if(autoPlay)
                     {
-                        if(!(currentAngle < 45) && !(currentAngle >= 55))
+                        if(currentAngle >= 45 && currentAngle < 55)
                         {
                             if(controlPossible && object.ReferenceEquals(t,controlTile))
                             {
@@ -1745,12 +1745,12 @@ public class playManager : MonoBehaviour {
                 
                 if(t.type != tileTypes.none && t.catOn)
                 {
-                    if(!(1 <= t.matFadeActive))
+                    if(t.matFadeActive < 1)
                     {
                         Destroy(t.rend.material);
                         t.rend.sharedMaterial = matUnActiveTile;
                         t.matFadeActive += speed*0.1f*Time.deltaTime;
-                        if(!(1 <= t.matFadeActive))
+                        if(t.matFadeActive < 1)
                         {
                             t.rend.material.SetFloat("_LineTexValue", t.matFadeActive);
                         } else
@@ -1759,12 +1759,12 @@ public class playManager : MonoBehaviour {
                             t.rend.sharedMaterial = matActiveTile;
                         }
                     }
-                    if(!(t.matFadeArrow <= 0))
+                    if(t.matFadeArrow > 0)
                     {
                         Destroy(t.rend.material);
                         t.rend.sharedMaterial = matActiveTile;
                         t.matFadeArrow -= speed*0.05f*Time.deltaTime;
-                        if(!(t.matFadeArrow <= 0))
+                        if(t.matFadeArrow > 0)
                         {
                             t.rend.material.SetFloat("_ThirdTexValue", t.matFadeArrow);
                         } else

@@ -148,7 +148,7 @@ public class litePartcleEmitter : MonoBehaviour
 				{
 					nextCreateParticleTime = Time.time - particlesCreateInterval;
 				}
-				if (!(nextCreateParticleTime > Time.time))
+				if (nextCreateParticleTime <= Time.time)
 				{
 					int createCount = (int)(Mathf.Ceil((Time.time - nextCreateParticleTime) / particlesCreateInterval) * createParticleCount);
 					if (createCount > 3)
@@ -174,7 +174,7 @@ public class litePartcleEmitter : MonoBehaviour
 		for (int k = 0; k < particlesArr.length; k++)
 		{
 			pd = (particleData)particlesArr[k];
-			if (!(pd.startTime + pd.lifeDuration > Time.time))
+			if (pd.startTime + pd.lifeDuration <= Time.time)
 			{
 				recycleParticlesArr.push(pd);
 				particlesArr.RemoveAt(k);

@@ -75,7 +75,7 @@ public class uiScrollList : MonoBehaviour
             }
             else
             {
-                if (!(itemCBS.x * scrollDirection.x * (i - 1) >= CBS.x) && !(itemCBS.y * scrollDirection.y * (i - 1) >= CBS.y))
+                if (itemCBS.x * scrollDirection.x * (i - 1) < CBS.x && itemCBS.y * scrollDirection.y * (i - 1) < CBS.y)
                 {
                     v.obj = (GameObject)UnityEngine.Object.Instantiate(obj, transform.position, transform.rotation);
                     ++itemViewCount;
@@ -181,19 +181,19 @@ public class uiScrollList : MonoBehaviour
         if (alignCenter)
         {
             stepScrollValueP1 += scrollPower;
-            if (!(stepScrollValueP1.x <= 0))
+            if (stepScrollValueP1.x > 0)
             {
                 stepScrollValueP1.x = 0;
             }
-            if (!(stepScrollValueP1.y >= 0))
+            if (stepScrollValueP1.y < 0)
             {
                 stepScrollValueP1.y = 0;
             }
-            if (!(stepScrollValueP1.x >= itemCBS.x * -(itemArr.length - 1)))
+            if (stepScrollValueP1.x < itemCBS.x * -(itemArr.length - 1))
             {
                 stepScrollValueP1.x = itemCBS.x * -(itemArr.length - 1);
             }
-            if (!(stepScrollValueP1.y <= itemCBS.y * (itemArr.length - 1)))
+            if (stepScrollValueP1.y > itemCBS.y * (itemArr.length - 1))
             {
                 stepScrollValueP1.y = itemCBS.y * (itemArr.length - 1);
             }
@@ -206,19 +206,19 @@ public class uiScrollList : MonoBehaviour
         else
         {
             scrollValue += scrollPower;
-            if (!(scrollValue.x <= 0))
+            if (scrollValue.x > 0)
             {
                 scrollValue.x = 0;
             }
-            if (!(scrollValue.y >= 0))
+            if (scrollValue.y < 0)
             {
                 scrollValue.y = 0;
             }
-            if (!(scrollValue.x >= itemCBS.x * -itemArr.length + itemCBS.x * (itemViewCount - 1) + (CBS.x - itemCBS.x * (itemViewCount - 1))))
+            if (scrollValue.x < itemCBS.x * -itemArr.length + itemCBS.x * (itemViewCount - 1) + (CBS.x - itemCBS.x * (itemViewCount - 1)))
             {
                 scrollValue.x = itemCBS.x * -itemArr.length + itemCBS.x * (itemViewCount - 1) + (CBS.x - itemCBS.x * (itemViewCount - 1));
             }
-            if (!(scrollValue.y <= itemCBS.y * itemArr.length - itemCBS.y * (itemViewCount - 1) - (CBS.y - itemCBS.y * (itemViewCount - 1))))
+            if (scrollValue.y > itemCBS.y * itemArr.length - itemCBS.y * (itemViewCount - 1) - (CBS.y - itemCBS.y * (itemViewCount - 1)))
             {
                 scrollValue.y = itemCBS.y * itemArr.length - itemCBS.y * (itemViewCount - 1) - (CBS.y - itemCBS.y * (itemViewCount - 1));
             }
@@ -235,25 +235,25 @@ public class uiScrollList : MonoBehaviour
                 pos = v.obj.transform.localPosition;
                 pos.y = zeroPoint.y + -itemCBS.y * (scrollDirection.y * v.id) + scrollValue.y * scrollDirection.y;
                 v.obj.transform.localPosition = pos;
-                if (!(v.obj.transform.localPosition.y < zeroPoint.y + itemCBS.y))
+                if (v.obj.transform.localPosition.y >= zeroPoint.y + itemCBS.y)
                 {
                     v.id = (v.id + itemViewCount);
                     v.obj.name = "item" + v.id;
                     applyTex(v);
                 }
-                if (!(v.obj.transform.localPosition.y >= zeroPoint.y - itemCBS.y * (itemViewCount - 1)))
+                if (v.obj.transform.localPosition.y < zeroPoint.y - itemCBS.y * (itemViewCount - 1))
                 {
                     v.id = (v.id - itemViewCount);
                     v.obj.name = "item" + v.id;
                     applyTex(v);
                 }
-                if (!(v.obj.transform.localPosition.x > zeroPoint.x - itemCBS.x))
+                if (v.obj.transform.localPosition.x <= zeroPoint.x - itemCBS.x)
                 {
                     v.id = (v.id + itemViewCount);
                     v.obj.name = "item" + v.id;
                     applyTex(v);
                 }
-                if (!(v.obj.transform.localPosition.x <= zeroPoint.x + itemCBS.x * (itemViewCount - 1)))
+                if (v.obj.transform.localPosition.x > zeroPoint.x + itemCBS.x * (itemViewCount - 1))
                 {
                     v.id = (v.id - itemViewCount);
                     v.obj.name = "item" + v.id;

@@ -77,7 +77,7 @@ public class uiSprite : MonoBehaviour
 		{
 			setColor(color);
 		}
-		if (!(uiText.text == string.Empty) || uiText.csvText.db != csvTypes.none)
+		if (uiText.text != string.Empty || uiText.csvText.db != csvTypes.none)
 		{
 			uiText.tmObj = new GameObject();
 			uiText.tmObj.name = "text";
@@ -116,10 +116,10 @@ public class uiSprite : MonoBehaviour
 	{
 		if (isMesh)
 		{
-			if (gauge && (gaugePrevValue != gaugeValue || !(gaugeValue > gaugeAlertValue)))
+			if (gauge && (gaugePrevValue != gaugeValue || gaugeValue <= gaugeAlertValue))
 			{
 				GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(gaugeMaxUvXpos - gaugeValue * gaugeMaxUvXpos, 0f));
-				if (!(gaugeValue > gaugeAlertValue))
+				if (gaugeValue <= gaugeAlertValue)
 				{
 					float blink = Mathf.Sin(Time.time * 15f) * 0.5f + 0.5f;
 					setColor(color * blink + subColor * (1f - blink));

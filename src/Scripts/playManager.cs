@@ -1610,7 +1610,7 @@ public class playManager : MonoBehaviour {
 
                 if(gameMgr.tutorial)
                 {
-                    if(currentAngle >= 45 && currentAngle < 55 && controlPossible && object.ReferenceEquals(t,controlTile) && !object.ReferenceEquals(t,prevTutorialTile))
+                    if(currentAngle >= 45 && currentAngle < 55 && controlPossible && t == controlTile && t != prevTutorialTile)
                     {
                         if(tutorialPlayerTurn == 0)
                         {
@@ -1663,7 +1663,7 @@ public class playManager : MonoBehaviour {
                     {
                         if(currentAngle >= 45 && currentAngle < 55)
                         {
-                            if(controlPossible && object.ReferenceEquals(t,controlTile))
+                            if(controlPossible && t == controlTile)
                             {
                                 if(getTile(x,y+1).type == tileTypes.none)
                                 {
@@ -1694,7 +1694,7 @@ public class playManager : MonoBehaviour {
                     }
                     if(ud.selectCat == (int)catTypes.magnet)
                     {
-                        if(controlPossible && object.ReferenceEquals(t,controlTile))
+                        if(controlPossible && t == controlTile)
                         {
                             if(getTile(x,y+1).type == tileTypes.thorn)
                             {
@@ -1720,7 +1720,7 @@ public class playManager : MonoBehaviour {
                         if(t.type == tileTypes.left || t.type == tileTypes.right) catTile = t;
                     }
                     
-                    if(flyModeEndTileCreated && object.ReferenceEquals(flyModeEndTile,t))
+                    if(flyModeEndTileCreated && flyModeEndTile == t)
                     {
                         flyModeEnd();
                         catTile = t;
@@ -1843,7 +1843,7 @@ public class playManager : MonoBehaviour {
         {
             //캣 좌표보정
             if(damage == damageTypes.none)
-                if(!object.ReferenceEquals(catTile,null))
+                if(catTile != null)
                 {
                     t = catTile;
                     t1 = getTile((int)t.pos.x,(int)(t.pos.y-1));

@@ -123,7 +123,7 @@ public class litePartcleEmitter : MonoBehaviour
 		particleData.currentAngle.y = particlesAngleMin.y + (particlesAngleMax.y - particlesAngleMin.y) * UnityEngine.Random.value;
 		particleData.currentAngle.z = particlesAngleMin.z + (particlesAngleMax.z - particlesAngleMin.z) * UnityEngine.Random.value;
 		particleData.speed = particlesAngleSpeedMin + (particlesAngleSpeedMax - particlesAngleSpeedMin) * UnityEngine.Random.value;
-		particleData.obj.transform.Translate(0f, 0f, 0f - particlesStartPos);
+		particleData.obj.transform.Translate(0f, 0f, -particlesStartPos);
 		particlesArr.push(particleData);
 	}
 

@@ -14,9 +14,9 @@ public class textLoader : MonoBehaviour
 	{
 		var textAsset = (TextAsset)Resources.Load(csv, typeof(TextAsset));
 		
-		var lineList = textAsset.text.Split(new char[]{"\n"[0]});
+		var lineList = textAsset.text.Split(new char[]{'\n'});
 		
-		var itemList = lineList[0].Split(new char[]{","[0]});
+		var itemList = lineList[0].Split(new char[]{','});
 		
 		itemLineCount = lineList.Length;
 		
@@ -24,7 +24,7 @@ public class textLoader : MonoBehaviour
 		
 		for(var i = 0; i < lineList.Length; i++)
 		{	
-			itemList = lineList[i].Split(new char[]{","[0]});
+			itemList = lineList[i].Split(new char[]{','});
 			
 			for(var j = 0; j < itemList.Length; j++)
 			{

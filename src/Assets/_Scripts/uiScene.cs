@@ -59,7 +59,7 @@ public class uiScene : MonoBehaviour {
 		if( !visible ) {
 			visible = true;
 			targetAniScript.ani(new Vector3(0, 0,  transform.localPosition.z), transform.localEulerAngles, transform.localScale, 0.5f);
-		};
+		}
 	}
 	public  virtual void hide() {
 		if( visible ) {
@@ -68,7 +68,7 @@ public class uiScene : MonoBehaviour {
 				targetAniScript.ani(new Vector3(-uiMgr.baseResolusion.x * transform.localScale.x / 100, transform.localPosition.y, transform.localPosition.z), transform.localEulerAngles, transform.localScale, 0.5f);
 			else
 				targetAniScript.ani(new Vector3(transform.localPosition.x, -uiMgr.baseResolusion.y * transform.localScale.y / 100, transform.localPosition.z), transform.localEulerAngles, transform.localScale, 0.5f);
-		};
+		}
 	}
 	public  virtual void Start() {
 	}

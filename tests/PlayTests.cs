@@ -20,7 +20,7 @@ public class PlayTests
 		Assert.True(game.RunUntil(() => game.playMgr.playerDead, 30));
 	}
 
-	// Job 10: Continue after a fall
+	// Continue after a fall
 	[Fact]
 	public void FallPast50OffersContinueOnceAndGivingUpScores()
 	{
@@ -39,7 +39,7 @@ public class PlayTests
 		Assert.Equal(sceneTypes.score, game.gameMgr.scene);
 	}
 
-	// Job 7: Play a run
+	// Play a run
 	[Fact]
 	public void DrumTurnsAndSwipeLaysTheTileAtTheControlPoint()
 	{
@@ -54,7 +54,7 @@ public class PlayTests
 		Assert.Matches(@"^\d+(\.\d+)?m$", game.Get<TextMesh>("uiScenePlay/distance").text);
 	}
 
-	// Job 8: Tutorial
+	// Tutorial
 	[Fact]
 	public void TutorialWaitsForEachAskedSwipeThenEnds()
 	{
@@ -83,7 +83,7 @@ public class PlayTests
 		Assert.Contains("unlockAchievement ACHIEVEMENT_ID_PLACEHOLDER", log);
 	}
 
-	// Job 9: Pause
+	// Pause
 	[Fact]
 	public void PauseStopsTheRunAndGoesOnAgain()
 	{
@@ -105,7 +105,7 @@ public class PlayTests
 		Assert.False(game.playMgr.pause);
 	}
 
-	// Job 14: Achievements
+	// Achievements
 	[Fact]
 	public void AchievementsForDistanceCoinsAndCats()
 	{

@@ -4,7 +4,7 @@ using Xunit;
 
 public class ProgressTests
 {
-	// Job 2: Progress kept
+	// Progress kept
 	[Fact]
 	public void SavedProgressComesBackAtNextStart()
 	{
@@ -24,7 +24,7 @@ public class ProgressTests
 		Assert.Equal("행운냥\n코인 1.5배", game.Text("uiSceneSelectCat/itemText"));
 	}
 
-	// Job 2: Progress kept (old .dat files taken over once)
+	// Progress kept (old .dat files taken over once)
 	[Fact]
 	public void OldDataFilesAreTakenOverOnce()
 	{

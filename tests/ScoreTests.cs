@@ -3,7 +3,7 @@ using Xunit;
 
 public class ScoreTests
 {
-	// Job 11: Score
+	// Score
 	[Fact]
 	public void ScoreShowsDistanceAndRecordAndTheAdGives2500Coins()
 	{

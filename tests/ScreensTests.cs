@@ -9,7 +9,7 @@ public class ScreensTests
 	static float[] Volumes(bool loop) =>
 		UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>().Where(a => a.loop == loop).Select(a => a.volume).Distinct().ToArray();
 
-	// Job 12: Settings
+	// Settings
 	[Fact]
 	public void SettingsSwitchLanguageAndSoundAndAreKept()
 	{
@@ -31,7 +31,7 @@ public class ScreensTests
 		Assert.Equal(new[] { 1f }, Volumes(false));
 	}
 
-	// Job 13: Back key
+	// Back key
 	[Fact]
 	public void EscapeGoesBackOnEachScreenAndQuitsFromTheIntro()
 	{
@@ -51,7 +51,7 @@ public class ScreensTests
 		Assert.True(Engine.quitRequested);
 	}
 
-	// Job 15: Notices from the platform
+	// Notices from the platform
 	[Fact]
 	public void NewVersionWindowAndSelfPromotionImage()
 	{
@@ -73,7 +73,7 @@ public class ScreensTests
 		Assert.Equal(64, Host.Find("selfAd").GetComponent<Renderer>().material.mainTexture.width);
 	}
 
-	// Job 16: Screen size
+	// Screen size
 	[Fact]
 	public void CameraIsLetterboxedForWiderAndTallerScreens()
 	{

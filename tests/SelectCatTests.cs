@@ -12,7 +12,7 @@ public class SelectCatTests
 		return game.Do("wait 1");
 	}
 
-	// Job 5: Unlock a cat by code
+	// Unlock a cat by code
 	[Fact]
 	public void CodeWindowIgnoresEmptyShowsErrorAndUnlocksWithRightCode()
 	{
@@ -30,7 +30,7 @@ public class SelectCatTests
 		Assert.NotNull(Host.Find("uiSceneSelectCat/playBtn"));
 	}
 
-	// Job 6: Magnet
+	// Magnet
 	[Fact]
 	public void MagnetDemoWindowAdGivesMagnetShownChecked()
 	{
@@ -50,7 +50,7 @@ public class SelectCatTests
 		Assert.Equal(sceneTypes.selectCat, game.gameMgr.scene);
 	}
 
-	// Job 3: Choose a cat
+	// Choose a cat
 	[Fact]
 	public void DraggingTheListChoosesAnOwnedThemedCat()
 	{
@@ -71,7 +71,7 @@ public class SelectCatTests
 		Assert.Null(Host.Find("uiSceneSelectCat/lockIcon"));
 	}
 
-	// Job 4: Buy a cat
+	// Buy a cat
 	[Fact]
 	public void BuyingTakesThePriceAndTooFewCoinsChangeNothing()
 	{

@@ -3,7 +3,7 @@ using Xunit;
 
 public class StartTests
 {
-	// Job 1: Start
+	// Start
 	[Fact]
 	public void EmptyDataFolderReachesIntroWithFirstPlay()
 	{

@@ -396,9 +396,7 @@ public class playManager : MonoBehaviour {
 
             if(i%3 == 0) 
             {
-                bgObjData b = null;
-
-                b = createBgObj();
+                bgObjData b = createBgObj();
                 if(i%2 == 0)
                     setBgObj(b , new Vector2(tileXC/2+3+UnityEngine.Random.Range(0,2), i));
                 else setBgObj(b , new Vector2(tileXC/2-3-UnityEngine.Random.Range(0,2), i));
@@ -1381,8 +1379,7 @@ public class playManager : MonoBehaviour {
     {
         p *= 10;
         c *= 10;
-        int achDis;
-        achDis = 2000;
+        int achDis = 2000;
         if(p < achDis && achDis < c) gameMgr.SendMessage("unlockAchievement","YOUR_ACHIEVEMENT_ID_2000");
         achDis = 4000;
         if(p < achDis && achDis < c) gameMgr.SendMessage("unlockAchievement","YOUR_ACHIEVEMENT_ID_4000");
@@ -2091,8 +2088,7 @@ public class playManager : MonoBehaviour {
 
     public virtual bgObjData createBgObj()
     {
-        bgObjData b = null;
-        b = new bgObjData();
+        bgObjData b = new bgObjData();
         
         if(createBgObjTR < 2)
         {

@@ -129,11 +129,11 @@ public class uiScrollList : MonoBehaviour
         {
             if (scrollDirection.x == 1)
             {
-                selectItem = ((int)Mathf.Round((stepScrollValueP2.x - (listCenterPos.x - itemCBS.x / 2)) / -itemCBS.x));
+                selectItem = (int)Mathf.Round((stepScrollValueP2.x - (listCenterPos.x - itemCBS.x / 2)) / -itemCBS.x);
             }
             else
             {
-                selectItem = ((int)Mathf.Round((stepScrollValueP2.y + (listCenterPos.y + itemCBS.y / 2)) / itemCBS.y - 1));
+                selectItem = (int)Mathf.Round((stepScrollValueP2.y + (listCenterPos.y + itemCBS.y / 2)) / itemCBS.y - 1);
             }
             if (sendObj)
             {
@@ -237,25 +237,25 @@ public class uiScrollList : MonoBehaviour
                 v.obj.transform.localPosition = pos;
                 if (v.obj.transform.localPosition.y >= zeroPoint.y + itemCBS.y)
                 {
-                    v.id = (v.id + itemViewCount);
+                    v.id = v.id + itemViewCount;
                     v.obj.name = "item" + v.id;
                     applyTex(v);
                 }
                 if (v.obj.transform.localPosition.y < zeroPoint.y - itemCBS.y * (itemViewCount - 1))
                 {
-                    v.id = (v.id - itemViewCount);
+                    v.id = v.id - itemViewCount;
                     v.obj.name = "item" + v.id;
                     applyTex(v);
                 }
                 if (v.obj.transform.localPosition.x <= zeroPoint.x - itemCBS.x)
                 {
-                    v.id = (v.id + itemViewCount);
+                    v.id = v.id + itemViewCount;
                     v.obj.name = "item" + v.id;
                     applyTex(v);
                 }
                 if (v.obj.transform.localPosition.x > zeroPoint.x + itemCBS.x * (itemViewCount - 1))
                 {
-                    v.id = (v.id - itemViewCount);
+                    v.id = v.id - itemViewCount;
                     v.obj.name = "item" + v.id;
                     applyTex(v);
                 }

@@ -12,8 +12,6 @@ public class uiSceneScore : MonoBehaviour {
 	public GameObject coinEffectUI;
 	public GameObject newRecordPlane;
 	
-	public uiSceneScore(){
-	}
 	public  virtual void Awake () {
 		this.gameMgr = (gameManager)GameObject.Find("gameManager").GetComponent("gameManager");
 		

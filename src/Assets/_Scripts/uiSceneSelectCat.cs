@@ -28,8 +28,6 @@ public class uiSceneSelectCat : MonoBehaviour {
 	public string catGetCode;
 	public string catReciveCode;
 	
-	public uiSceneSelectCat(){
-	}
 	public  virtual void Awake () {
 		this.gameMgr = (gameManager)GameObject.Find("gameManager").GetComponent("gameManager");
 		this.tLoader = (textLoader)this.gameMgr.gameObject.GetComponent("textLoader");

@@ -11,8 +11,6 @@ public class uiSceneSetting : MonoBehaviour {
 	public GameObject bgmCheckBox;
 	public uiSprite langText;
 	
-	public uiSceneSetting(){
-	}
 	public  virtual void Awake () {
 		this.gameMgr = (gameManager)GameObject.Find("gameManager").GetComponent("gameManager");
 		this.tLoader = (textLoader)this.gameMgr.gameObject.GetComponent("textLoader");
